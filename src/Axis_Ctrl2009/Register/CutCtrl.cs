@@ -1,0 +1,10 @@
+namespace MarkEditCtrl
+{
+    public class CutNameList
+    {
+        public CutNameList()
+        { }
+        public static string CutName ="";
+    }
+
+}
