@@ -85,7 +85,6 @@ namespace MarkEditCtrl
             }
         }
 
-        public enum LanguageType { Chinese, English, Other };
 
         #endregion
 
