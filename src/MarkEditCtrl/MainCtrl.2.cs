@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
 using MarkEditCtrl;
-using adt;
 using System.Management;
 using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Security.Cryptography;
-using OpenPlatformMarkCtrl;
 
 namespace MarkEditCtrl
 {
@@ -229,18 +227,18 @@ namespace MarkEditCtrl
                         if (Curlocus.PosList[j].PosList.Count < 2) continue;
 
 
-                        double x1t = Sclocus.PosList[i].PosList[0].Pos.X;
-                        double y1t = Sclocus.PosList[i].PosList[0].Pos.Y;
+                        x1t = Sclocus.PosList[i].PosList[0].Pos.X;
+                        y1t = Sclocus.PosList[i].PosList[0].Pos.Y;
 
-                        double x2t = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.X;
-                        double y2t = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.Y;
+                        x2t = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.X;
+                        y2t = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.Y;
 
 
-                        double x3t = Curlocus.PosList[j].PosList[0].Pos.X;
-                        double y3t = Curlocus.PosList[j].PosList[0].Pos.Y;
+                        x3t = Curlocus.PosList[j].PosList[0].Pos.X;
+                        y3t = Curlocus.PosList[j].PosList[0].Pos.Y;
 
-                        double x4t = Curlocus.PosList[j].PosList[Curlocus.PosList[j].PosList.Count - 1].Pos.X;
-                        double y4t = Curlocus.PosList[j].PosList[Curlocus.PosList[j].PosList.Count - 1].Pos.Y;
+                        x4t = Curlocus.PosList[j].PosList[Curlocus.PosList[j].PosList.Count - 1].Pos.X;
+                        y4t = Curlocus.PosList[j].PosList[Curlocus.PosList[j].PosList.Count - 1].Pos.Y;
 
 
                         if (Math.Abs(x2t - x3t) < MachineParaList.RepeatCutMaxWidth &&

@@ -1,11 +1,6 @@
 using System;
 using adtoCommon;
-using MarkEditCtrl.GluePoint;
-using MarkEditCtrl.Head;
 using System.Windows.Forms;
-using MarkEditCtrl.Laser;
-using MarkEditCtrl.Machine;
-using MarkEditCtrl.MarkEditParaSet;
 using System.Drawing;
 using Rectangle = System.Drawing.Rectangle;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using adtoCommon;
-using ApplicationKeyLib;
 using System.Diagnostics;
 
 namespace MarkEditCtrl

@@ -1,4 +1,3 @@
-using pribevexCommon;
 using System;
 using System.Collections.Generic;
 using System.Management;
@@ -8,45 +7,6 @@ namespace MarkEditCtrl
 {
     public partial class MainCtrl
     {
-        public static  CurrentOperMode curOperMode = CurrentOperMode.Normal;
-        public static  OneFileData curFileData = null;
-        public List<ChoosedPieceNum> m_ChoosedPieceNum = new List<ChoosedPieceNum>();      //选择工件相关定义
-        private List<ChoosedPointNum>  m_ChoosedPointNum = new List<ChoosedPointNum>();    //选择送料点
-
-        private const double ZOOMSCALE = 1.5;
-
-        public CurrentOperMode CurOperMode
-        {
-            get { return curOperMode; }
-        }
-        
-        private static double UserToScreen     //用户像素到屏幕长度比例  根据当前放大倍数还有dpi
-        {
-            get { return MachineParaList.GetUserToMmUnit() * m_zoomInScale; }
-        }
-
-        private static double ScreenToUser
-        {
-            get { return 1 / UserToScreen; }
-        }
-
-        private static double m_zoomInScale { get; set; }          //当前放大倍数
-        private static double m_transX = 0;                        //缩放和按键平移
-        private static double m_transY = 0;              
-
-        public static int FoldLastPosX=0;
-        public static int FoldLastPosY=0;
-        public static int RotateLastPosX=0;
-        public static int RotateLastPosY=0;
-        public static int PicBoxHeight=0;
-        public static int MouseNowPosX=0;
-        public static int MouseNowPosY=0;
-
-        public static bool IsRectChoose = false;
-
-        public static object FileDataLock = new object();
-
-        public static ChooseType CurChooseType;
 
         //-----选择------//
         public void AllChoose()

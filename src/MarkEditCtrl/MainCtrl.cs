@@ -1,4 +1,3 @@
-using hmNest;
 using System;
 using System.Linq;
 using System.Drawing;

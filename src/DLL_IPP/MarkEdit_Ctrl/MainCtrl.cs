@@ -4,19 +4,10 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using Mark_LocusFile;
-using HPGL_Manual_File;
-using Dxf_Manual_File;
-using Net_Gerber_File;
-using Gerber_File;
-using Drill_File;
-using RTable_File;
-using OrderRecipeMaker;
 
 using System.Management;
 using System.Security.Cryptography;
 using adtoCommon;
-using MarkEditClientH;
 
 namespace MarkEditCtrl
 {
@@ -62,8 +53,8 @@ namespace MarkEditCtrl
 
                         if (PointChoosedOnChoosedPieceAndLineNum == 1)
                         {
-                            this.curTaskPos.SPosX = x;
-                            this.curTaskPos.SPosY = y;
+                            curTaskPos.SPosX = x;
+                            curTaskPos.SPosY = y;
 
                             curPart_Part_ChaiFen_Task = Part_ChaiFen_Task.ChoosePosE;
                             curInfo = Info.PartMode_ChaiFen_ChoosePosE;
@@ -97,8 +88,8 @@ namespace MarkEditCtrl
                     {
                         if (PointChoosedOnChoosedPieceAndLineNum == 2)
                         {
-                            this.curTaskPos.EPosX = x;
-                            this.curTaskPos.EPosY = y;
+                            curTaskPos.EPosX = x;
+                            curTaskPos.EPosY = y;
 
                             curPart_Part_ChaiFen_Task = Part_ChaiFen_Task.ChoosePosE;
                             curInfo = Info.PartMode_ChaiFen_ChoosePosE;
@@ -109,8 +100,8 @@ namespace MarkEditCtrl
                         }
                         else if (PointChoosedOnChoosedPieceAndLineNum == 1)
                         {
-                            this.curTaskPos.SPosX = x;
-                            this.curTaskPos.SPosY = y;
+                            curTaskPos.SPosX = x;
+                            curTaskPos.SPosY = y;
 
                             curPart_Part_ChaiFen_Task = Part_ChaiFen_Task.ChoosePosE;
                             curInfo = Info.PartMode_ChaiFen_ChoosePosE;
@@ -150,8 +141,8 @@ namespace MarkEditCtrl
                     {
                         if (PointChoosedOnChoosedPieceAndLineNum == 2)
                         {
-                            this.curTaskPos.EPosX = x;
-                            this.curTaskPos.EPosY = y;
+                            curTaskPos.EPosX = x;
+                            curTaskPos.EPosY = y;
 
                             Part_ChaiFen();
                             CancelChoose_All();
@@ -163,8 +154,8 @@ namespace MarkEditCtrl
                         }
                         else if (PointChoosedOnChoosedPieceAndLineNum == 1)
                         {
-                            this.curTaskPos.SPosX = x;
-                            this.curTaskPos.SPosY = y;
+                            curTaskPos.SPosX = x;
+                            curTaskPos.SPosY = y;
 
                             curPart_Part_ChaiFen_Task = Part_ChaiFen_Task.ChoosePosE;
                             curInfo = Info.PartMode_ChaiFen_ChoosePosE;
@@ -246,7 +237,7 @@ namespace MarkEditCtrl
                             else if (lpos.Pointtype == PointType.Locuspos) ONPL1.PosList.RemoveAt(ONPL1.PosList.Count - 1);
 
                             ONPL1.PosList.AddRange(ONPL2.PosList);
-                            this.curFileData.LocusList[i].PosList.RemoveAt(j + 1);
+                            curFileData.LocusList[i].PosList.RemoveAt(j + 1);
                             j--;
                         }
                         else
@@ -259,7 +250,7 @@ namespace MarkEditCtrl
                                 else if (lpos.Pointtype == PointType.Locuspos) ONPL2.PosList.RemoveAt(ONPL2.PosList.Count - 1);
 
                                 ONPL2.PosList.AddRange(ONPL1.PosList);
-                                this.curFileData.LocusList[i].PosList.RemoveAt(j);
+                                curFileData.LocusList[i].PosList.RemoveAt(j);
                                 j--;
                             }
                         }
@@ -269,7 +260,7 @@ namespace MarkEditCtrl
 
             if (ShowMsg_DealDataClass.DealStop == true) return;
 
-            for (int i = 0; i < this.curFileData.LocusList.Count; i++)
+            for (int i = 0; i < curFileData.LocusList.Count; i++)
             {
                 if (ShowMsg_DealDataClass.DealStop == true) return;
                 Helper.GetCorner(curFileData, i);
@@ -784,8 +775,8 @@ namespace MarkEditCtrl
             if (curFileData != null)
             {
                 bool isdo = false;
-                if(this.curFileData_Buf == null) this.curFileData_Buf = new OneFileData();
-                CopyFileData(curFileData, ref this.curFileData_Buf);
+                if(curFileData_Buf == null) curFileData_Buf = new OneFileData();
+                CopyFileData(curFileData, ref curFileData_Buf);
                 for (int i = 0; i < curFileData.LocusList.Count; i++)
                 {
                     if (curFileData.LocusList[i].PosList.Count <= 1) continue;

@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using pribevex.UI.basic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using pribevex.UI;
-using pribevex.Decode;
 namespace MarkEditCtrl
 {
    public partial class MainCtrl

@@ -8,8 +8,6 @@ namespace MarkEditCtrl
     {
 
 	//分割线的IDMap
-	int startnum=0;//起始点
-	int FenGeID = 0;
 
 	private bool DealRepeatCut_fangyibian(OneLocus Sclocus, OneLocus Tglocus)
         {

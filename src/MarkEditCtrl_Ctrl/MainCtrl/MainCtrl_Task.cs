@@ -334,10 +334,10 @@ namespace MarkEditCtrl
             System.Drawing.Drawing2D.GraphicsPath FillPath = new System.Drawing.Drawing2D.GraphicsPath();
             for (int k = 0; k < locus.PosList.Count; k++)
             {
-                List<Point> PointList = new List<Point>(); ;
+                List<System.Drawing.Point> PointList = new List<System.Drawing.Point>(); ;
                 for (int kk = 0; kk < locus.PosList[k].PosList.Count; kk++)
                 {
-                    PointList.Add(new Point((int)(locus.PosList[k].PosList[kk].Pos.X * regionScale), (int)(locus.PosList[k].PosList[kk].Pos.Y * regionScale)));
+                    PointList.Add(new System.Drawing.Point((int)(locus.PosList[k].PosList[kk].Pos.X * regionScale), (int)(locus.PosList[k].PosList[kk].Pos.Y * regionScale)));
                 }
                 if (PointList.Count < 2)
                 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Windows.Forms;
+using ChooseType = MarkEditCtrl.MainCtrl.ChooseType;
 
 namespace MarkEditCtrl
 {

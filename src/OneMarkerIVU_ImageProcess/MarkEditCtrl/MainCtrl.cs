@@ -1,21 +1,11 @@
 using System;
-using SYDALIA.Module;
-using SYDALIA.JMCCalculator;
-using SYDALIA.Compensate;
-using pCentercs;
 using System.Timers;
 using System.Collections.Generic;
-using OneMarkerIVU_ImageProcess.Properties;
-using UniversalExceptionEvent;
-using UniversalExceptionEvent.ExceptionEventArgs;
 using System.Threading;
 using System.Management;
 using System.Drawing.Printing;
 namespace MarkEditCtrl
 {
-    using ApplicationKeyLib;
-    using SYDALIA.CodeTable;
-    using SYDALIA.Helper;
     public partial class MainCtrl
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using ApplicationKeyLib;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Management;
@@ -9,7 +8,6 @@ using System.Windows.Forms;
 
 using MarkEditCtrl;
 
-using Common;
 namespace MarkEditCtrl
 {
     public partial class MainCtrl

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ApplicationKeyLib;
-using adToCommon;
 using System.Collections;
 using System.IO.MemoryMappedFiles;
 using System.Drawing;

@@ -3,7 +3,6 @@
 using System;
 using System.Drawing;
 using adtoCommon;
-using MarkEditCtrl.PUB;
 
 #endregion
 

@@ -8,7 +8,6 @@ using adtoCommon;
 using System.Data.Sql;   
 using System.Management;
 
-using ApplicationKeyLib;
 
 namespace MarkEditCtrl 
 {   
@@ -810,7 +809,7 @@ namespace MarkEditCtrl
         ///  输出参数：
         ///           输出第一个选定的边线，没有选定的边线时输出null；
         /// </summary>
-        private OneLocus GetOneChoosedLocus(OneFileData Locuslist)           // GetOneChoosedLocus函数代码
+        private static OneLocus GetOneChoosedLocus(OneFileData Locuslist)           // GetOneChoosedLocus函数代码
 
         {
             if (Locuslist == null)                                                        // 当Locuslist为空     //   找出选定的边线
