@@ -692,7 +692,7 @@ namespace MarkEditCtrl
                 CancelChoose_All();
 
 
-                curOperMode = CurrentOperMode.Part_ChangeLine;
+                curOperMode = CurrentOperMode.Mode_LineChange;
                 if ((m_ChoosedPieceNum.Count == 1 && m_ChoosedPointNum.Count == 3)) curLineChangeTask = LineChangeTask.MidPos;
                 else
                     if (m_ChoosedPieceNum.Count == 1) curLineChangeTask = LineChangeTask.ChooseNum;
