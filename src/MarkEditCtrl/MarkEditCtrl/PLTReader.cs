@@ -389,7 +389,7 @@ namespace MarkEditCtrl
                 for (int j = 0; j < onelocus.PosList[i].PosList.Count - 1; j++)
                 {
                     dis2 = CaculateHelper.PointToSegDist(InsertPos.Pos.X, InsertPos.Pos.Y, onelocus.PosList[i].PosList[j].Pos.X, onelocus.PosList[i].PosList[j].Pos.Y,
-                        onelocus.PosList[i].PosList[j + 1].Pos.X, onelocus.PosList[i].PosList[j + 1].Pos.Y, ref Xasd, ref Yasd);
+                        onelocus.PosList[i].PosList[j + 1].Pos.X, onelocus.PosList[i].PosList[j + 1].Pos.Y, out Xasd, out Yasd);
                     if (dis2 < 1 && Xasd >= Math.Min(onelocus.PosList[i].PosList[j].Pos.X, onelocus.PosList[i].PosList[j + 1].Pos.X) &&
                         Xasd <= Math.Max(onelocus.PosList[i].PosList[j].Pos.X, onelocus.PosList[i].PosList[j + 1].Pos.X) &&
                         Yasd >= Math.Min(onelocus.PosList[i].PosList[j].Pos.Y, onelocus.PosList[i].PosList[j + 1].Pos.Y) &&

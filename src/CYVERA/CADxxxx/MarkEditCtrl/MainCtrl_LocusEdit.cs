@@ -455,7 +455,7 @@ namespace MarkEditCtrl
                                         if (curFileData.LocusList[number1].PosList[number2].PosList[number3].Pointtype == PointType.ICutpos)
                                         {
                                             Point IVPoint = new Point();
-                                            CaculateHelper.VLocusPoint(curFileData.LocusList[number1].PosList[number2].PosList[number3].Pos, curFileData.LocusList[number1].PosList[number2].PosList[number3].IVUCutPos.Pos, ILength, ref IVPoint);
+                                            CaculateHelper.VLocusPoint(curFileData.LocusList[number1].PosList[number2].PosList[number3].Pos, curFileData.LocusList[number1].PosList[number2].PosList[number3].IVUCutPos.Pos, ILength, out IVPoint);
                                             curFileData.LocusList[number1].PosList[number2].PosList[number3].IVUCutPos.Pos = IVPoint;
                                             HadChanged = true;
                                         }
