@@ -14,4 +14,12 @@ public class EncryptTests
         try { wrong = DESEncrypt.Decrypt(secret, "other"); } catch (CryptographicException) { }
         Assert.NotEqual("cut-2026 piece", wrong);
     }
+
+    [Fact]
+    public void MyEnDeStr_RoundTrips()
+    {
+        string secret = MyEnDeStr.EncryptDES("cut-2026 piece");
+        Assert.NotEqual("cut-2026 piece", secret);
+        Assert.Equal("cut-2026 piece", MyEnDeStr.DecryptDES(secret));
+    }
 }

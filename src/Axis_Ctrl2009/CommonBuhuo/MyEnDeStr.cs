@@ -4,12 +4,12 @@ namespace MarkEditCtrl
     {
         public static string DecryptDES(string decryptString)
         {
-            return ApplicationKeyLib.EnDeStr.DecryptDES(decryptString, "YOUR_KEY");
+            return DESEncrypt.Decrypt(decryptString, "YOUR_KEY");
         }
 
         public static string EncryptDES(string encryptString)
         {
-            return ApplicationKeyLib.EnDeStr.EncryptDES(encryptString, "YOUR_KEY");
+            return DESEncrypt.Encrypt(encryptString, "YOUR_KEY");
         }
     }
 }

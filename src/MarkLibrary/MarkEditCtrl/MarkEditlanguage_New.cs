@@ -169,6 +169,7 @@ namespace MarkEditCtrl
         public static string New_Mode18 = "当前模式：反向段\nEsc：退出";
         public static string New_Mode19 = "当前模式：合并段\nEsc：退出";
         public static string New_Mode20 = "当前模式：插入中分点\nEsc：退出";
+        public static string New_Text2 = "点击鼠标左键依次选择测量起点和终点";
 
 
         public static string New_lb_CanChoose2 = "可以选择2";
@@ -738,6 +739,7 @@ namespace MarkEditCtrl
             New_Mode18 = memInifile.GetString("New", "New_Mode18", "当前模式：反向段\nEsc：退出");
             New_Mode19 = memInifile.GetString("New", "New_Mode19", "当前模式：合并段\nEsc：退出");
             New_Mode20 = memInifile.GetString("New", "New_Mode20", "当前模式：插入中分点\nEsc：退出");
+            New_Text2 = memInifile.GetString("New", "New_Text2", "点击鼠标左键依次选择测量起点和终点");
 
 
             New_lb_CanChoose2 = memInifile.GetString("New", "New_lb_CanChoose2", "可以选择2");
@@ -1270,6 +1272,7 @@ namespace MarkEditCtrl
             memInifile.WriteValue("New", "New_Mode18", New_Mode18);
             memInifile.WriteValue("New", "New_Mode19", New_Mode19);
             memInifile.WriteValue("New", "New_Mode20", New_Mode20);
+            memInifile.WriteValue("New", "New_Text2", New_Text2);
             memInifile.WriteValue("New", "New_lb_CanChoose2", New_lb_CanChoose2);
             memInifile.WriteValue("New", "New_lb_Iknife", New_lb_Iknife);
             memInifile.WriteValue("New", "New_DrawDJRect_Caption", New_DrawDJRect_Caption);
