@@ -145,6 +145,11 @@ namespace MarkEditCtrl
         /// <param name="draw">画布</param>
         public void Show(Graphics draw)
         {
+            using (Pen pen = new Pen(ShowLocus.GetColor(Choosed ? ColorPen.Choosed : ColorPen.NonChoosed), 1))
+                for (int i = 0; i < PosList.Count; i++)
+                    for (int j = 0; j < PosList[i].PosList.Count - 1; j++)
+                        draw.DrawLine(pen, MainCtrl.UserToScreen_XPos(PosList[i].PosList[j].Pos.X), MainCtrl.UserToScreen_YPos(PosList[i].PosList[j].Pos.Y),
+                            MainCtrl.UserToScreen_XPos(PosList[i].PosList[j + 1].Pos.X), MainCtrl.UserToScreen_YPos(PosList[i].PosList[j + 1].Pos.Y));
         }
 
         /// <summary>
@@ -153,7 +158,7 @@ namespace MarkEditCtrl
         /// <param name="locus"></param>
         public void CopyTo(OneLocus locus)
         {
-
+            MainCtrl.CopyLocusData(this, locus);
         }
     }
 }
