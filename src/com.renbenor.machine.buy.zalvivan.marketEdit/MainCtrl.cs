@@ -679,7 +679,7 @@ namespace MarkEditCtrl
                 if (curFileData != null)
                 {
                     string path = curFileData.FileName;
-                    string[] paths = path.Split('\\');
+                    string[] paths = path.Split('\\', '/');
                     if (paths.Length != 0)
                     {
                         return paths[paths.Length - 1];
