@@ -239,6 +239,7 @@ namespace MarkEditCtrl
                             ONPL1.PosList.AddRange(ONPL2.PosList);
                             curFileData.LocusList[i].PosList.RemoveAt(j + 1);
                             j--;
+                            isdo = true;
                         }
                         else
                         {
@@ -252,6 +253,7 @@ namespace MarkEditCtrl
                                 ONPL2.PosList.AddRange(ONPL1.PosList);
                                 curFileData.LocusList[i].PosList.RemoveAt(j);
                                 j--;
+                                isdo = true;
                             }
                         }
                     }

@@ -197,6 +197,7 @@ namespace MarkEditCtrl
             lock (FileDataLock)
             {
                 if (LocusChoosedNum < 1) return;
+                ShowMsg_DealDataClass.DealStop = false;
                 bool flag_liuchenggaibian = false;
                 #region 提交本次修改
                 if (isNote) CopyFileData(curFileData, ref curFileData_Buf);
@@ -248,6 +249,7 @@ namespace MarkEditCtrl
                     ChangeNote = true;
                     if (isNote) TransHisSubmit();
                 }
+                ShowMsg_DealDataClass.DealStop = true;
 
             }
         }
