@@ -129,7 +129,7 @@ namespace MarkEditCtrl
         {
             lock (FileDataLock)
             {
-                if (LocusChoosedNum > 1 && (OneLocusChosenNum == 1 || LocusChosenMaxPartNum < 2))
+                if (LocusChoosedNum >= 1 && (OneLocusChosenNum == 1 || LocusChosenMaxPartNum < 2))
                 {
                     curReverseTask = ReverseTask.ChoosePos;
                 }
