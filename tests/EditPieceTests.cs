@@ -45,6 +45,7 @@ public class EditPieceTests
             Assert.Equal(100, P(0).B_Rect.MinX);
         }
     }
+
     // Piece 0: an outer square 100..200 with an inner square 130..170 (two parts); piece 1 as in Host.
     const string WithInner =
         "IN;PD0,0,0,0;PU;PA4000,4000;PD8000,4000;PD8000,8000;PD4000,8000;PD4000,4000;" +
