@@ -40,6 +40,8 @@ static class Program
         box.MouseDown += (s, e) => { down = e.Location; box.Focus(); };
         box.MouseMove += (s, e) =>
         {
+            MainCtrl.MouseNowPosX = e.X;
+            MainCtrl.MouseNowPosY = e.Y;
             if (e.Button != MouseButtons.Right) return;
             ctrl.MouseTrans(e.X - down.X, e.Y - down.Y);
             down = e.Location;
