@@ -522,7 +522,7 @@ namespace MarkEditCtrl
             //删除多余线段
             DealRepeatCut_RemoveLine_IsDisTooSmall(Tglocus, 0);
             DealRepeatCut_RemoveLine(Tglocus, 0);
-            return true;
+            return ret;
         }
 
         #endregion

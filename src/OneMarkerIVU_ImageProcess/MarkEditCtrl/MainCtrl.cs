@@ -265,7 +265,6 @@ namespace MarkEditCtrl
         {
             lock (FileDataLock)
             {
-                CancelChoose_All();
                 switch (sort)
                 {
                     case SortOrder.SmallToBig:
@@ -299,6 +298,7 @@ namespace MarkEditCtrl
                         this.Sort_Auto(true, true);                        
                         break;
                 }
+                CancelChoose_All();     // the sorts work on the chosen pieces: clear the choice after them
             }
         }
 
