@@ -400,4 +400,64 @@ public class MarkerToolTests
             Assert.Equal(5, Host.Data.LocusList.Count);
         }
     }
+
+    // ---- job 25: measure a distance ----
+
+    [Fact]
+    public void MeasureDis_TwoClicksGiveTheMeasuredPoints()
+    {
+        using (Host host = new Host())
+        {
+            Assert.True(host.OpenPlt());
+            Reset();
+            host.Ctrl.MeasureDis();
+            Assert.Equal(CurrentOperMode.Mode_MeasureDis, host.Ctrl.CurOperMode);
+            Assert.Equal(Info.PutIn_MeasureSizeStartPos, MainCtrl.curInfo);
+            host.Ctrl.Task_MouseClick(Sx(100), Sy(100));
+            Assert.Equal(MeatureDisTask.EndPos, MainCtrl.curMeatureDisTask);   // drawn from here to the mouse
+            host.Ctrl.Task_MouseClick(Sx(400), Sy(200));
+            TaskPos t = MainCtrl.curTaskPos;
+            double px = MainCtrl.ScreenToUser_Len(1);                            // one pixel in mm
+            Assert.InRange(Math.Sqrt(Math.Pow(t.EPosX - t.SPosX, 2) + Math.Pow(t.EPosY - t.SPosY, 2)),
+                Math.Sqrt(300 * 300 + 100 * 100) - 2 * px, Math.Sqrt(300 * 300 + 100 * 100) + 2 * px);
+            // ready for the next measure; the marker is untouched
+            Assert.Equal(MeatureDisTask.StartPos, MainCtrl.curMeatureDisTask);
+            Assert.False(host.Ctrl.CanUndo);
+        }
+    }
+
+    // ---- job 26: simulation and empty-run pieces ----
+
+    [Fact]
+    public void MoNiAndNonLocus_ClickedPieceIsMarked()
+    {
+        using (Host host = new Host())
+        {
+            Assert.True(host.OpenPlt());
+            Reset();
+            host.Ctrl.MoNi();
+            Assert.Equal(CurrentOperMode.Mode_MoNi, host.Ctrl.CurOperMode);
+            host.Ctrl.Task_MouseClick(Sx(150), Sy(150));      // plain lines only: cannot be simulated
+            Assert.Equal(ShowMsgEnum.CannotMoNi, MainCtrl.CurShowMsg);
+            Assert.False(Host.Data.LocusList[0].IsMoNiLocus);
+
+            // a piece with a notch point can; only one piece is the simulated one
+            Host.Data.LocusList[0].PosList[0].PosList[1].Pointtype = PointType.ICutpos;
+            Host.Data.LocusList[1].PosList[0].PosList[1].Pointtype = PointType.ICutpos;
+            host.Ctrl.Task_MouseClick(Sx(150), Sy(150));
+            Assert.True(Host.Data.LocusList[0].IsMoNiLocus);
+            host.Ctrl.Task_MouseClick(Sx(350), Sy(150));
+            Assert.True(Host.Data.LocusList[1].IsMoNiLocus);
+            Assert.False(Host.Data.LocusList[0].IsMoNiLocus);
+            host.Ctrl.CancelCurOper();
+
+            host.Ctrl.NonLocus_Start();
+            Assert.Equal(CurrentOperMode.Mode_NonLocus, host.Ctrl.CurOperMode);
+            host.Ctrl.Task_MouseClick(Sx(350), Sy(150));
+            Assert.True(Host.Data.LocusList[1].IsNonLocus);
+            Assert.False(Host.Data.LocusList[0].IsNonLocus);
+            host.Ctrl.UnDo();
+            Assert.False(Host.Data.LocusList[1].IsNonLocus);
+        }
+    }
 }
