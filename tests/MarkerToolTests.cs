@@ -316,15 +316,50 @@ public class MarkerToolTests
             Assert.True(host.OpenPlt(Plt(Ring(100, 100, 200, 200), Ring(201, 100, 301, 200))));
             Reset();
             host.Ctrl.AllChoose();
-            // CalJianJiao reads DealStop as "stop asked": it runs inside a deal (AutoYouHua opens one)
-            ShowMsg_DealDataClass.DealStop = false;
-            try { host.Ctrl.CalJianJiao(true); }
-            finally { ShowMsg_DealDataClass.DealStop = true; }
+            host.Ctrl.CalJianJiao(true);
+            Assert.True(ShowMsg_DealDataClass.DealStop);
             Assert.True(host.Ctrl.CanUndo);
             var lines = Host.Data.LocusList[1].PosList;
             Assert.Equal(3, lines.Count);
             Assert.Contains(lines, pl => pl.PosList.All(q => q.Pos.X == 201));
             Assert.Empty(closer.Texts);
+        }
+    }
+
+    [Fact]
+    public void DeleteRepeatArea_CutsTheSecondPieceWhereItLiesInTheFirst()
+    {
+        using (var closer = new DialogCloser(DialogResult.Yes))
+        using (Host host = new Host())
+        {
+            Assert.True(host.OpenPlt(Plt(Ring(100, 100, 200, 200), Ring(150, 120, 250, 180))));
+            Reset();
+            host.Ctrl.DeleteRepeatArea();       // each call takes the next step, with the pieces chosen so far
+            Choose(host, 120, 150);
+            host.Ctrl.DeleteRepeatArea();
+            Choose(host, 230, 150);
+            host.Ctrl.DeleteRepeatArea();
+            Assert.Equal(CurrentOperProgress.Space, MainCtrl.curOperProgress);
+            Assert.True(host.Ctrl.CanUndo);
+            var cut = Host.Data.LocusList[1].PosList.SelectMany(pl => pl.PosList).ToList();
+            Assert.DoesNotContain(cut, q => q.Pos.X < 199.999 && q.Pos.Y > 100 && q.Pos.Y < 200);
+            Assert.Contains(cut, q => q.Pos.X == 250);
+            Assert.Empty(closer.Texts);
+        }
+    }
+
+    // ---- job 24: spline ----
+
+    [Fact]
+    public void Spline_DropsPointsOnAStraightRun_AndKeepsTheCorners()
+    {
+        using (Host host = new Host())
+        {
+            Assert.True(host.OpenPlt(Plt("PU;PA4000,4000;PD6000,4000;PD7000,4000;PD8000,4000;PD8000,8000;PD4000,8000;PD4000,4000;")));
+            host.Ctrl.Spline();
+            Assert.Equal(new[] { 100.0, 100, 200, 100, 200, 200, 100, 200, 100, 100 },
+                MainCtrl.SplineFileData.LocusList[0].PosList[0].PosList.SelectMany(q => new[] { q.Pos.X, q.Pos.Y }));
+            Assert.Equal(7, Host.Data.LocusList[0].PosList[0].PosList.Count);
         }
     }
 

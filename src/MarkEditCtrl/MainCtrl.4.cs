@@ -689,8 +689,8 @@ namespace MarkEditCtrl
                                 {
                                     willremove.Add(copydata.LocusList[i].PosList[j].PosList[pointnum].PosID);
                                     start++;
-                                    break;
                                 }
+                                break;
                             }
                         }
                     }
@@ -703,7 +703,7 @@ namespace MarkEditCtrl
                     for (int k=0;k<copydata.LocusList[i].PosList[j].PosList.Count;k++)
                     {
                         if(willremove.Contains(copydata.LocusList[i].PosList[j].PosList[k].PosID))
-                            copydata.LocusList[i].PosList[j].PosList.RemoveAt(k);
+                            copydata.LocusList[i].PosList[j].PosList.RemoveAt(k--);
                     }
                 }
             }

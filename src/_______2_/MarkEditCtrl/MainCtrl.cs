@@ -15,6 +15,7 @@ namespace MarkEditCtrl
             lock (FileDataLock)
             {
                 if (LocusChoosedNum < 2) return;
+                ShowMsg_DealDataClass.DealStop = false;
                 bool flag_liuchenggaibian = false;
                 bool flag_cancel = false;
                 #region 提交本次修改
@@ -183,7 +184,7 @@ namespace MarkEditCtrl
                     msgBox.ReCalFormSize(true, false, false);
                     msgBox.ShowDialog();
                 }
-
+                ShowMsg_DealDataClass.DealStop = true;
             }
         }
         #endregion

@@ -763,8 +763,11 @@ namespace MarkEditCtrl
         {
             lock (FileDataLock)
             {
-                CancelChoose();
-                curDeleteRepeatAreaTask = DeleteRepeatAreaTask.Non;
+                if (curOperProgress != CurrentOperProgress.DeleteRepeatArea)//进行中时接着下一步
+                {
+                    CancelChoose();
+                    curDeleteRepeatAreaTask = DeleteRepeatAreaTask.Non;
+                }
                 curOperMode = CurrentOperMode.DeleteRepeatArea;
                 curOperProgress = CurrentOperProgress.DeleteRepeatArea;
                 DeleteRepeatAreaTask_Run(ScreenToUser_XPos(MouseNowPosX), ScreenToUser_YPos(MouseNowPosY));
