@@ -34,7 +34,7 @@ namespace MarkEditCtrl
                             curPart_Part_ChangeLine_Task = Part_ChangeLine_Task.ChooseNewPiece;
                             curInfo = Info.PartMode_ChangeLine_ChooseNewPiece;
                             CurChooseType = ChooseType.Piece;
-                            PartMode_HeBingTask_Run(x, y);
+                            PartMode_ChangeLineTask_Run(x, y);
                         }
                     }
                     else
@@ -165,7 +165,7 @@ namespace MarkEditCtrl
 
                         if (PartLineChoosedNum == 1)
                         {
-                            PartMode_ChaiFenTask_Run(x, y);
+                            PartMode_ZhongFenTask_Run(x, y);
                         }
                     }
                     else
@@ -193,7 +193,7 @@ namespace MarkEditCtrl
                             curInfo = Info.PartMode_ZhongFen_ChoosePosE;
                             MainCtrl.CurChooseType = ChooseType.Point;
                             LocusShow();
-                            PartMode_ChaiFenTask_Run(x, y);
+                            PartMode_ZhongFenTask_Run(x, y);
                         }
                     }
                     else
@@ -210,7 +210,7 @@ namespace MarkEditCtrl
                             curInfo = Info.PartMode_ZhongFen_ChoosePosS;
                             MainCtrl.CurChooseType = ChooseType.Point;
                             LocusShow();
-                            PartMode_ChaiFenTask_Run(x, y);
+                            PartMode_ZhongFenTask_Run(x, y);
                         }
                     }
                     break;
@@ -227,7 +227,7 @@ namespace MarkEditCtrl
                             curInfo = Info.PartMode_ZhongFen_ChoosePosE;
                             MainCtrl.CurChooseType = ChooseType.Point;
                             LocusShow();
-                            PartMode_ChaiFenTask_Run(x, y);
+                            PartMode_ZhongFenTask_Run(x, y);
                         }
                         else if (PointChoosedNum == 1)
                         {
@@ -261,7 +261,7 @@ namespace MarkEditCtrl
                             curInfo = Info.PartMode_ZhongFen_ChoosePosS;
                             MainCtrl.CurChooseType = ChooseType.Point;
                             LocusShow();
-                            PartMode_ChaiFenTask_Run(x, y);//部位编辑
+                            PartMode_ZhongFenTask_Run(x, y);//部位编辑
                         }
                     }
                     break;
@@ -309,7 +309,7 @@ namespace MarkEditCtrl
                             curInfo = Info.PartMode_ZhongFen_ChoosePosS;
                             MainCtrl.CurChooseType = ChooseType.Point;
                             LocusShow();
-                            PartMode_ChaiFenTask_Run(x, y);
+                            PartMode_ZhongFenTask_Run(x, y);
                         }
                     }
                     break;
