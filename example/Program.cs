@@ -37,6 +37,7 @@ static class Program
             if (e.Delta > 0) ctrl.MouseZoomIn(e.X, e.Y); else ctrl.MouseZoomOut(e.X, e.Y);
             box.Invalidate();
         };
+        box.MouseEnter += (s, e) => box.Focus();
         box.MouseDown += (s, e) => { down = e.Location; box.Focus(); };
         box.MouseMove += (s, e) =>
         {
