@@ -276,12 +276,20 @@ public class MarkerToolTests
             Assert.Equal(300, Host.Data.LocusList[0].B_Rect.MaxX, 3);
             Assert.Equal(new[] { 200.0, 100.0, 200.0, 200.0 }, lines[1].PosList.SelectMany(q => new[] { q.Pos.X, q.Pos.Y }));
 
-            // CalAvoidRepeatCut_All renumbers the points and keeps the lines
+            // off its thread, merged the same way
+            host.Ctrl.UnDo();
+            host.Ctrl.AllChoose();
+            host.Ctrl.CalAvoidRepeatCut_HeBing(true, false);
+            Assert.Single(Host.Data.LocusList);
+            Assert.Equal(new[] { 200.0, 100.0, 200.0, 200.0 }, Host.Data.LocusList[0].PosList[1].PosList.SelectMany(q => new[] { q.Pos.X, q.Pos.Y }));
+
+            // CalAvoidRepeatCut_All renumbers the points and hands the pair to DealRepeatCut_All, which merges them
             host.Ctrl.UnDo();
             host.Ctrl.AllChoose();
             host.Ctrl.CalAvoidRepeatCut_All();
-            Assert.Equal(2, Host.Data.LocusList.Count);
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Host.Data.LocusList[1].PosList[0].PosList.Select(q => q.PosID));
+            Assert.Single(Host.Data.LocusList);
+            Assert.Equal(2, Host.Data.LocusList[0].PosList.Count);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Host.Data.LocusList[0].PosList[0].PosList.Select(q => q.PosID));
             Assert.Empty(closer.Texts);
         }
     }
@@ -360,6 +368,12 @@ public class MarkerToolTests
             Assert.Equal(new[] { 100.0, 100, 200, 100, 200, 200, 100, 200, 100, 100 },
                 MainCtrl.SplineFileData.LocusList[0].PosList[0].PosList.SelectMany(q => new[] { q.Pos.X, q.Pos.Y }));
             Assert.Equal(7, Host.Data.LocusList[0].PosList[0].PosList.Count);
+
+            // a New_Yuan circle (all its point IDs 0) loses only the points found on its own runs
+            host.Ctrl.New_Yuan(20);
+            host.Ctrl.Spline();
+            Assert.Equal(31, MainCtrl.SplineFileData.LocusList[1].PosList[0].PosList.Count);
+            Assert.Equal(5, MainCtrl.SplineFileData.LocusList[0].PosList[0].PosList.Count);
         }
     }
 

@@ -661,7 +661,7 @@ namespace MarkEditCtrl
             if (curFileData == null) return;
             OneFileData copydata = new OneFileData(); ;
             CopyFileData(curFileData, ref copydata);
-            List<int> willremove = new List<int>();
+            List<LocusPos> willremove = new List<LocusPos>();
             for (int i=0;i<copydata.LocusList.Count;i++)
             {
                 for (int j = 0; j < copydata.LocusList[i].PosList.Count; j++)
@@ -687,7 +687,7 @@ namespace MarkEditCtrl
                             {
                                 for (int pointnum = start + 1; pointnum < end - 1;pointnum++ )
                                 {
-                                    willremove.Add(copydata.LocusList[i].PosList[j].PosList[pointnum].PosID);
+                                    willremove.Add(copydata.LocusList[i].PosList[j].PosList[pointnum]);
                                     start++;
                                 }
                                 break;
@@ -702,7 +702,7 @@ namespace MarkEditCtrl
                 {
                     for (int k=0;k<copydata.LocusList[i].PosList[j].PosList.Count;k++)
                     {
-                        if(willremove.Contains(copydata.LocusList[i].PosList[j].PosList[k].PosID))
+                        if(willremove.Contains(copydata.LocusList[i].PosList[j].PosList[k]))
                             copydata.LocusList[i].PosList[j].PosList.RemoveAt(k--);
                     }
                 }

@@ -439,8 +439,11 @@ namespace MarkEditCtrl
                                         }
                                     }
                                     #region 曲线避让曲线
-                                    if (DealRepeatCut(curFileData, i, curFileData.LocusList[j], curFileData.LocusList[i]))
+                                    if (DealRepeatCut_HeYingMode(curFileData, i, curFileData.LocusList[j], curFileData.LocusList[i]))
                                     {
+                                        curFileData.LocusList.RemoveAt(i);
+                                        i--;
+                                        CaculateHelper.GetBoundRect(curFileData);
                                         isShakeoff = true;
                                     }
                                     #endregion
@@ -689,7 +692,8 @@ namespace MarkEditCtrl
                                         curFileData.LocusList[j].PosList[thej].PosList[lk].PosID = lk + 1;
                                     }
                                 }
-                                isShakeoff = true;
+                                if (DealRepeatCut_All(curFileData.LocusList[j], curFileData.LocusList[i]))
+                                    isShakeoff = true;
                             }
                         }
                     }
