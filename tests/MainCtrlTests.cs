@@ -182,6 +182,17 @@ public class MainCtrlTests
             host.Ctrl.Print_RefreshShow(g, 20, 0, 700, 500, 550);
             Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(20 + 262, 475 - 175).ToArgb());   // bottom edge of piece 1 at x 150
             Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(20 + 437, 475 - 262).ToArgb());   // between the pieces
+
+            // into 600 x 300 above y 360: scale 1.5, centred on ylen, y = 360 - Y*1.5; a residual line goes on g, not the (null) screen canvas
+            g.Clear(Color.White);
+            MainCtrl.ResidualLines = new AllResidualCloth();
+            MainCtrl.ResidualLines.AllResidualClothLines.Add(new OneResidualClothLine());
+            MainCtrl.ResidualLines.AllResidualClothLines[0].ADirResidualClothLine.Add(new OnePartResidualLine
+                { StartPoint = new MarkEditCtrl.Point { X = 250, Y = 120 }, EndPoint = new MarkEditCtrl.Point { X = 250, Y = 180 } });
+            try { host.Ctrl.Print_RefreshShow(g, 20, 0, 600, 300, 360); }
+            finally { MainCtrl.ResidualLines = null; }
+            Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(20 + 225, 360 - 150).ToArgb());   // bottom edge of piece 1 at x 150
+            Assert.Equal(Color.Green.ToArgb(), bmp.GetPixel(20 + 375, 360 - 225).ToArgb());   // residual line at 250,150
         }
     }
 
@@ -313,7 +324,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 35: the copy is deep.
+    // Job 35: the copy is deep and keeps the file's figures.
     [Fact]
     public void CopyFileData_IsDeep()
     {
@@ -325,6 +336,8 @@ public class MainCtrlTests
             Assert.Equal(Points(Host.Data), Points(copy));
             Assert.Equal(Flags(Host.Data), Flags(copy));
             Assert.Equal(Poles(Host.Data), Poles(copy));
+            Assert.Equal(new[] { Host.Data.B_Rect.Width, Host.Data.B_Rect.Height, Host.Data.B_Rect.Circumference },
+                         new[] { copy.B_Rect.Width, copy.B_Rect.Height, copy.B_Rect.Circumference });
 
             string flags = Flags(Host.Data), poles = Poles(Host.Data);
             double[] points = Points(Host.Data);
@@ -336,6 +349,10 @@ public class MainCtrlTests
             Assert.Equal(points, Points(Host.Data));
             Assert.Equal(flags, Flags(Host.Data));
             Assert.Equal(poles, Poles(Host.Data));
+
+            // copying a piece into one that holds data replaces its repeat lines
+            MainCtrl.CopyLocusData(Host.Data.LocusList[0], copy.LocusList[0]);
+            Assert.Equal(poles, Poles(copy));
         }
     }
 

@@ -419,10 +419,14 @@ public class MarkerToolTests
             host.Ctrl.New_Yuan(20);
             Assert.Equal(40, Host.Data.LocusList.Last().B_Rect.Width, 1);
             Assert.Equal(40, Host.Data.LocusList.Last().B_Rect.Height, 1);
+            Assert.Equal(480, Host.Data.LocusList.Last().B_Rect.MinX, 1);    // placed like New_Rect: from the marker's right edge,
+            Assert.Equal(100, Host.Data.LocusList.Last().B_Rect.MinY, 1);    // on its bottom line
 
             host.Ctrl.New_DaoJiaoRect(80, 30, 5);
             Assert.Equal(80, Host.Data.LocusList.Last().B_Rect.Width, 1);
             Assert.Equal(30, Host.Data.LocusList.Last().B_Rect.Height, 1);
+            Assert.Equal(520, Host.Data.LocusList.Last().B_Rect.MinX, 1);
+            Assert.Equal(100, Host.Data.LocusList.Last().B_Rect.MinY, 1);
 
             host.Ctrl.New_Excel(2, 3, 10, 20, true);         // 2 rows of 3 cells, 10 wide, 20 high
             OneLocus grid = Host.Data.LocusList.Last();

@@ -59,6 +59,7 @@ public class SettingsTextTests
         using (new TempWorkDir())
         {
             Language.Init(LanguageType.English);
+            Language.ReadFile();                // the new file's defaults
             Language.WriteFile();
 
             Encoding gb2312 = Encoding.GetEncoding("gb2312");
@@ -66,11 +67,14 @@ public class SettingsTextTests
             string text = File.ReadAllText(path, gb2312);
             Assert.Contains("New_Text2=点击鼠标左键依次选择测量起点和终点\r\n", text);
             File.WriteAllText(path, text.Replace("New_Text2=点击鼠标左键依次选择测量起点和终点",
-                                                 @"New_Text2=Click the start point,\nthen the end point"), gb2312);
+                                                 @"New_Text2=Click the start point,\nthen the end point")
+                                        .Replace("Info_TransPiece=直接拖动需要移动的衣片（按下Ctrl可以多选移动）", "Info_TransPiece=Drag the pieces"), gb2312);
 
             Language.ReadFile();
             Assert.Equal("Click the start point,\nthen the end point", Language.New_Text2);
             Assert.Equal("当前模式：插入中分点\nEsc：退出", Language.New_Mode20);
+            Assert.Equal("Drag the pieces", Language.Info_TransPiece);     // every text read is written, and each prompt keeps its default
+            Assert.Equal("请选择好后输入新段的裁剪顺序或解除已选择的段", Language.Info_PathPlanningOkCancel);
         }
         Language.New_Text2 = saved;
         Language.Init(LanguageType.Chinese);

@@ -23,7 +23,7 @@ namespace MarkEditCtrl
             {
                 LocusPos tmpLocusPos = new LocusPos();
                 tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + banjing+list_XY[i].X;
-                tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY + list_XY[i].Y;
+                tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY + banjing + list_XY[i].Y;
                 tmpOneList.PosList.Add(tmpLocusPos);
             }
             
@@ -546,12 +546,12 @@ namespace MarkEditCtrl
             double sx = 0, sy = 0;
             LocusPos tmpLocusPos = new LocusPos();
 
-            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width;
+            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + banjing;
             tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY;
             tmpOneList.PosList.Add(tmpLocusPos);
 
             tmpLocusPos = new LocusPos();
-            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + chang -banjing*2;
+            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + chang -banjing;
             tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY;
             tmpOneList.PosList.Add(tmpLocusPos);
             sx = tmpLocusPos.Pos.X;sy = tmpLocusPos.Pos.Y;
@@ -567,7 +567,7 @@ namespace MarkEditCtrl
             list_XY.Clear();
 
             tmpLocusPos = new LocusPos();
-            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + chang-banjing;
+            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + chang;
             tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY + kuan-banjing;
             tmpOneList.PosList.Add(tmpLocusPos);
             sx = tmpLocusPos.Pos.X; sy = tmpLocusPos.Pos.Y;
@@ -583,7 +583,7 @@ namespace MarkEditCtrl
             list_XY.Clear();
 
             tmpLocusPos = new LocusPos();
-            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width ;
+            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width + banjing;
             tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY + kuan ;
             tmpOneList.PosList.Add(tmpLocusPos);
             sx = tmpLocusPos.Pos.X; sy = tmpLocusPos.Pos.Y;
@@ -599,7 +599,7 @@ namespace MarkEditCtrl
             list_XY.Clear();
 
             tmpLocusPos = new LocusPos();
-            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width-banjing;
+            tmpLocusPos.Pos.X = curFileData.B_Rect.MinX + curFileData.B_Rect.Width;
             tmpLocusPos.Pos.Y = curFileData.B_Rect.MinY+banjing ;
             tmpOneList.PosList.Add(tmpLocusPos);
             sx = tmpLocusPos.Pos.X; sy = tmpLocusPos.Pos.Y;

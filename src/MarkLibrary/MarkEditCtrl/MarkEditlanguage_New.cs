@@ -989,7 +989,6 @@ namespace MarkEditCtrl
             Info_PathPlanningSecPos = memInifile.GetString("Info", "Info_PathPlanningSecPos", "请指定路径规划的新段的终点");
             Info_PathPlanningThiPos = memInifile.GetString("Info", "Info_PathPlanningThiPos", "请指定路径规划的新段的中间点");
             Info_PathPlanningOkCancel = memInifile.GetString("Info", "Info_PathPlanningOkCancel", "请选择好后输入新段的裁剪顺序或解除已选择的段");
-            Info_PathPlanningOkCancel = memInifile.GetString("Info", "Info_PathPlanningOkCancel", "");
             Info_ChangeStartPosPiece = memInifile.GetString("Info", "Info_ChangeStartPosPiece", "请选择更改下刀点的衣片");
             Info_ChangeStartPosPoint = memInifile.GetString("Info", "Info_ChangeStartPosPoint", "请指定新的下刀点");
             Info_ReversePiece = memInifile.GetString("Info", "Info_ReversePiece", "请选择反向的衣片");
@@ -1456,6 +1455,7 @@ namespace MarkEditCtrl
             //patternmode
             memInifile.WriteValue("Info", "Info_ManualSort", Info_ManualSort);
             memInifile.WriteValue("Info", "Info_ManualSortOkCancel", Info_ManualSortOkCancel);
+            memInifile.WriteValue("Info", "Info_TransPiece", Info_TransPiece);
             memInifile.WriteValue("Info", "Info_TransStartPos", Info_TransStartPos);
             memInifile.WriteValue("Info", "Info_TransEndPos", Info_TransEndPos);
             memInifile.WriteValue("Info", "Info_FoldStartPos", Info_FoldStartPos);

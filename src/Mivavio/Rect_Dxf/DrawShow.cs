@@ -1874,7 +1874,7 @@ namespace MarkEditCtrl
             double xrate = xlen / MainCtrl.curFileData.B_Rect.MaxX;
             double yrate = ylen / MainCtrl.curFileData.B_Rect.MaxY;
             double rate = (xrate < yrate) ? xrate : yrate;
-            picboxHeight -= ((500 - MainCtrl.curFileData.B_Rect.MaxY * rate) / 2);
+            picboxHeight -= ((ylen - MainCtrl.curFileData.B_Rect.MaxY * rate) / 2);
             for (int locusindex = 0; locusindex < MainCtrl.curFileData.LocusList.Count; locusindex++)
             {
                 textSizeOnUser = MainCtrl.curFileData.LocusList[locusindex].B_Rect.Width > MainCtrl.curFileData.LocusList[locusindex].B_Rect.Height
@@ -1959,7 +1959,7 @@ namespace MarkEditCtrl
                         MainCtrl.curPen.Width = 2;
                         Point pt1 = MainCtrl.ResidualLines.AllResidualClothLines[i].ADirResidualClothLine[j].StartPoint;
                         Point pt2 = MainCtrl.ResidualLines.AllResidualClothLines[i].ADirResidualClothLine[j].EndPoint;
-                        DrawBorderLine(pt1, pt2,MainCtrl.curPen);
+                        Print_DrawBorderLine(g, pt1, pt2,MainCtrl.curPen, sx, sy, xlen, picboxHeight, rate);
 
                     }
             }

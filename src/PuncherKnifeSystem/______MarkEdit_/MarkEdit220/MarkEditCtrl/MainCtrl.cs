@@ -197,6 +197,9 @@ namespace MarkEditCtrl
             targetData.B_Rect.MaxY = sourceData.B_Rect.MaxY;
             targetData.B_Rect.MinX = sourceData.B_Rect.MinX;
             targetData.B_Rect.MinY = sourceData.B_Rect.MinY;
+            targetData.B_Rect.Width = sourceData.B_Rect.Width;
+            targetData.B_Rect.Height = sourceData.B_Rect.Height;
+            targetData.B_Rect.Circumference = sourceData.B_Rect.Circumference;
             targetData.FileName = sourceData.FileName;
             targetData.SaveFileName = sourceData.SaveFileName;
             targetData.FileNameOnly = sourceData.FileNameOnly;

@@ -579,6 +579,7 @@ namespace MarkEditCtrl
             TargetLocus.LocusPenList.Clear();                        // TargetLocus的LocusPenList清空
             TargetLocus.PosList.Clear();                             // TargetLocus的PosList清空
             TargetLocus.PolePosList.Clear();                         // TargetLocus的PolePosList清空
+            TargetLocus.RLine.Clear();                               // TargetLocus的RLine清空
 
             PolePos pole_p;                                          // PolePos结构体变量pole_p，存储钉信息
             LocusPos loc_p;                                          // LocusPos结构体变量loc_p，存储钻石孔信息
