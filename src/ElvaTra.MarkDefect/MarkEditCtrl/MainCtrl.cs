@@ -330,7 +330,7 @@ namespace MarkEditCtrl
                                     curFileData.LocusList[i].PosList[j].PosList[m_ChoosedPointNum[1].PointIndex].Pos.X) / 2;
                                 temp.Pos.Y = (curFileData.LocusList[i].PosList[j].PosList[m_ChoosedPointNum[0].PointIndex].Pos.Y +
                                     curFileData.LocusList[i].PosList[j].PosList[m_ChoosedPointNum[1].PointIndex].Pos.Y) / 2;
-                                curFileData.LocusList[i].PosList[j].PosList.Insert(m_ChoosedPointNum[1].PointIndex, temp);
+                                curFileData.LocusList[i].PosList[j].PosList.Insert(Math.Max(m_ChoosedPointNum[0].PointIndex, m_ChoosedPointNum[1].PointIndex), temp);
                                 break;
                             }
                         }
