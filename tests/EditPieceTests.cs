@@ -111,6 +111,7 @@ public class EditPieceTests
             notch.IVUCutPos.Pos.X = 200; notch.IVUCutPos.Pos.Y = 105; notch.IVUCutPos.CutLen = 5;
             foreach (int i in new[] { 0, 1 })
                 P(i).PolePosList.Add(new PolePos { Pos = new MarkEditCtrl.Point { X = P(i).B_Rect.MinX + 50, Y = 150 }, PosID = 1 });
+            P(1).PolePosList.Add(new PolePos { Pos = new MarkEditCtrl.Point { X = 320, Y = 150 }, PosID = 1 });   // a second punch of the same ID
 
             host.Ctrl.DelJianKou();
             Assert.Equal(CurrentOperMode.DelI, host.Ctrl.CurOperMode);
@@ -126,7 +127,7 @@ public class EditPieceTests
             host.Ctrl.Task_MouseClick(X(350), Y(150));
             Click(host.Ctrl, MainCtrl.ChooseType.Pole_Knife, 350, 150);
             host.Ctrl.Del();
-            Assert.Empty(P(1).PolePosList);
+            Assert.Equal(320, Assert.Single(P(1).PolePosList).Pos.X);   // only the clicked punch
             Assert.Single(P(0).PolePosList);
             host.Ctrl.CancelCurOper();
             MainCtrl.CurChooseType = MainCtrl.ChooseType.Piece;

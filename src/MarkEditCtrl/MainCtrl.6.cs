@@ -172,14 +172,14 @@ namespace MarkEditCtrl
             LocusPos_ChooseOnlyOne(hitLocus, hitID);
             return true;
         }
-        //点选冲孔：选中衣片上离点击处最近的孔（同ID的孔一起切换）
+        //点选冲孔：选中衣片上离点击处最近的孔
         private bool ClickWhichPolePos(OneFileData filedata, double ClickX, double ClickY)
         {
             if (filedata == null)
                 return false;
             Point click = new Point { X = ClickX, Y = ClickY };
             OneLocus hitLocus = null;
-            int hitID = 0;
+            PolePos hitPole = null;
             double minDis = double.MaxValue;
             for (int i = 0; i < filedata.LocusList.Count; i++)
             {
@@ -192,13 +192,13 @@ namespace MarkEditCtrl
                     {
                         minDis = dis;
                         hitLocus = filedata.LocusList[i];
-                        hitID = filedata.LocusList[i].PolePosList[j].PosID;
+                        hitPole = filedata.LocusList[i].PolePosList[j];
                     }
                 }
             }
             if (hitLocus == null)
                 return false;
-            PolePos_ChooseSome(hitLocus, hitID);
+            PolePos_ClickOnePoint(hitPole);
             return true;
         }
 
