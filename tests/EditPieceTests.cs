@@ -433,6 +433,31 @@ public class EditPieceTests
         }
     }
 
+    // A piece drawn clockwise is inside where a counter-clockwise one is: overlap, a click, DeleteRepeatArea.
+    [Fact]
+    public void Overlap_ClockwisePieceAsCounterClockwise()
+    {
+        // piece 0: square 100..200.075 x 100..200, counter-clockwise then clockwise; piece 1: a line (250,150)-(170,150)-(170,120)
+        foreach (string square in new[] { "PD8003,4000;PD8003,8000;PD4000,8000;", "PD4000,8000;PD8003,8000;PD8003,4000;" })
+            using (new DialogCloser(DialogResult.Yes))
+            using (Host host = new Host())
+            {
+                host.OpenPlt("IN;PD0,0,0,0;PU;PA4000,4000;" + square + "PD4000,4000;PD0,0,0,0;" +
+                             "PU;PA10000,6000;PD6800,6000;PD6800,4800;PD0,0,0,0;PU;SP0;");
+                Assert.Single(MainCtrl.OverLapNumPair);
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 200, 110);   // past the region's edge (kept to 0.1 mm), inside by the crossing sum
+                Assert.True(P(0).Choosed);
+                host.Ctrl.CancelChoose();
+
+                host.Ctrl.DeleteRepeatArea();
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 120, 110);
+                host.Ctrl.DeleteRepeatArea();
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 230, 150);
+                host.Ctrl.DeleteRepeatArea();
+                Assert.Equal(new[] { 250, 150, 200.075, 150 }, Xy(P(1).PosList[0]));
+            }
+    }
+
     [Fact]
     public void ShowMsg_ShowsANonModalNoteCentredOnThePoint()
     {

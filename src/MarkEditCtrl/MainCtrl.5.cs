@@ -762,7 +762,7 @@ namespace MarkEditCtrl
                     {
                         crossNum -= Isintersect(locus.RLine[r].StartPos, locus.RLine[r].EndPos, x, y);
                     }
-                    if (crossNum <= 0 || crossNum % 2 == 0)
+                    if (crossNum % 2 == 0)
                         continue;
 
                     double offset = MachineParaList.OverLapValue;

@@ -702,7 +702,7 @@ namespace MarkEditCtrl
                         if (result != 0)
                             InLold -= result;
                     }
-                    if (InLold > 0)
+                    if (InLold != 0)
                     {
                         if (InLold % 2 == 0)
                             return false;

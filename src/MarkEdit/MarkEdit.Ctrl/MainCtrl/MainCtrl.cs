@@ -62,7 +62,7 @@ namespace MarkEditCtrl
                                             }
                                         }
 
-                                        if (IsintersectCount > 0)//在放入衣片渲染之前已经判断了，进入这里说明存在交集，所以就可能是相交或在内部
+                                        if (IsintersectCount != 0)//在放入衣片渲染之前已经判断了，进入这里说明存在交集，所以就可能是相交或在内部
                                         {
                                             if (IsintersectCount % 2 == 0)//外部
                                                 continue;
@@ -97,8 +97,6 @@ namespace MarkEditCtrl
                                                             }
                                                         }
                                                     }
-                                                    if (IsintersectCount < 0)
-                                                        continue;
 
                                                     if (IsintersectCount % 2 == 0)//外部的点，按交点切开
                                                     {
