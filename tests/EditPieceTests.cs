@@ -111,6 +111,7 @@ public class EditPieceTests
             notch.IVUCutPos.Pos.X = 200; notch.IVUCutPos.Pos.Y = 105; notch.IVUCutPos.CutLen = 5;
             foreach (int i in new[] { 0, 1 })
                 P(i).PolePosList.Add(new PolePos { Pos = new MarkEditCtrl.Point { X = P(i).B_Rect.MinX + 50, Y = 150 }, PosID = 1 });
+            P(1).PolePosList.Add(new PolePos { Pos = new MarkEditCtrl.Point { X = 320, Y = 150 }, PosID = 1 });   // a second punch of the same ID
 
             host.Ctrl.DelJianKou();
             Assert.Equal(CurrentOperMode.DelI, host.Ctrl.CurOperMode);
@@ -126,7 +127,7 @@ public class EditPieceTests
             host.Ctrl.Task_MouseClick(X(350), Y(150));
             Click(host.Ctrl, MainCtrl.ChooseType.Pole_Knife, 350, 150);
             host.Ctrl.Del();
-            Assert.Empty(P(1).PolePosList);
+            Assert.Equal(320, Assert.Single(P(1).PolePosList).Pos.X);   // only the clicked punch
             Assert.Single(P(0).PolePosList);
             host.Ctrl.CancelCurOper();
             MainCtrl.CurChooseType = MainCtrl.ChooseType.Piece;
@@ -430,6 +431,31 @@ public class EditPieceTests
             Assert.Equal(0, MainCtrl.OverLapNumPair[0].LocusIndex1);
             Assert.Equal(1, MainCtrl.OverLapNumPair[0].LocusIndex2);
         }
+    }
+
+    // A piece drawn clockwise is inside where a counter-clockwise one is: overlap, a click, DeleteRepeatArea.
+    [Fact]
+    public void Overlap_ClockwisePieceAsCounterClockwise()
+    {
+        // piece 0: square 100..200.075 x 100..200, counter-clockwise then clockwise; piece 1: a line (250,150)-(170,150)-(170,120)
+        foreach (string square in new[] { "PD8003,4000;PD8003,8000;PD4000,8000;", "PD4000,8000;PD8003,8000;PD8003,4000;" })
+            using (new DialogCloser(DialogResult.Yes))
+            using (Host host = new Host())
+            {
+                host.OpenPlt("IN;PD0,0,0,0;PU;PA4000,4000;" + square + "PD4000,4000;PD0,0,0,0;" +
+                             "PU;PA10000,6000;PD6800,6000;PD6800,4800;PD0,0,0,0;PU;SP0;");
+                Assert.Single(MainCtrl.OverLapNumPair);
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 200, 110);   // past the region's edge (kept to 0.1 mm), inside by the crossing sum
+                Assert.True(P(0).Choosed);
+                host.Ctrl.CancelChoose();
+
+                host.Ctrl.DeleteRepeatArea();
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 120, 110);
+                host.Ctrl.DeleteRepeatArea();
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 230, 150);
+                host.Ctrl.DeleteRepeatArea();
+                Assert.Equal(new[] { 250, 150, 200.075, 150 }, Xy(P(1).PosList[0]));
+            }
     }
 
     [Fact]
