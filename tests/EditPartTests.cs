@@ -92,6 +92,16 @@ public class EditPartTests : IDisposable
         Assert.Equal(PointType.ICutpos, i.Pointtype);
         Assert.Equal(new[] { 150.0, 100, 150, 103 }, new[] { i.Pos.X, i.Pos.Y, i.IVUCutPos.Pos.X, i.IVUCutPos.Pos.Y });
         Assert.Equal(PointType.Locuspos, part.PosList[1].Pointtype);
+
+        // KnifeChange VtoI turns the chosen V back into the I notch it came from
+        Ctrl.UnDo();
+        part = Host.Data.LocusList[0].PosList[0];
+        ChooseAt(150, 102);                                   // the V
+        Ctrl.KnifeChange(I_V_UCutPoint.VtoI);
+        AssertXy(part, 100, 100, 150, 100, 200, 100, 200, 200, 100, 200, 100, 100);
+        i = part.PosList[1];
+        Assert.Equal(PointType.ICutpos, i.Pointtype);
+        Assert.Equal(new[] { 150.0, 103, 3 }, new[] { i.IVUCutPos.Pos.X, i.IVUCutPos.Pos.Y, i.IVUCutPos.CutLen });
     }
 
     // ---------- 17 punches ----------
@@ -222,6 +232,22 @@ public class EditPartTests : IDisposable
         AssertXy(Assert.Single(Host.Data.LocusList[0].PosList), 100, 100, 200, 100, 200, 200, 100, 200, 100, 100);
         Assert.Equal(2, Host.Data.LocusList[1].PosList.Count);
         AssertXy(Host.Data.LocusList[1].PosList[1], 120, 120, 150, 120, 150, 150, 120, 120);
+    }
+
+    // a piece left without lines goes in the same step: one UnDo brings both pieces back
+    [Fact]
+    public void PartChangePartLine_MovingAPiecesOnlyLine_IsOneStepBack()
+    {
+        host.OpenPlt();
+        Ctrl.PartMode_ChangePartLine();
+        Click(150, 150);                                      // piece 0
+        Click(150, 100);                                      // its only line
+        Click(350, 150);                                      // piece 1 takes it
+        Assert.Equal(2, Assert.Single(Host.Data.LocusList).PosList.Count);
+        Ctrl.UnDo();
+        Assert.Equal(2, Host.Data.LocusList.Count);
+        AssertXy(Assert.Single(Host.Data.LocusList[0].PosList), 100, 100, 200, 100, 200, 200, 100, 200, 100, 100);
+        AssertXy(Assert.Single(Host.Data.LocusList[1].PosList), 300, 100, 300, 200, 400, 200, 400, 100, 300, 100);
     }
 
     [Fact]

@@ -257,6 +257,7 @@ public class EditPieceTests
         {
             host.OpenPlt(WithInner);
             double[] outer = Xy(P(0).PosList[0]);
+            Direction outerDir = P(0).PosList[0].CutDir, innerDir = P(0).PosList[1].CutDir;
             Click(host.Ctrl, MainCtrl.ChooseType.Piece, 115, 150);
             host.Ctrl.ReverseDir();
             Assert.Equal(MainCtrl.ChooseType.Point, MainCtrl.CurChooseType);
@@ -267,8 +268,24 @@ public class EditPieceTests
                 Assert.Single(closer.Texts);
             }
             Assert.Equal(new double[] { 130, 130, 130, 170, 170, 170, 170, 130, 130, 130 }, Xy(P(0).PosList[1]));
+            Assert.NotEqual(innerDir, P(0).PosList[1].CutDir);
             Assert.Equal(outer, Xy(P(0).PosList[0]));
             Assert.Equal(MainCtrl.ChooseType.Piece, MainCtrl.CurChooseType);
+
+            // the same piece again, every line (No): asks for its point again, then reverses both lines
+            using (var closer = new DialogCloser(DialogResult.No))
+            {
+                Click(host.Ctrl, MainCtrl.ChooseType.Piece, 115, 150);
+                host.Ctrl.ReverseDir();
+                Assert.Equal(MainCtrl.ChooseType.Point, MainCtrl.CurChooseType);
+                Click(host.Ctrl, MainCtrl.ChooseType.Point, 130, 130);
+                host.Ctrl.ReverseDir();
+                Assert.Single(closer.Texts);
+            }
+            Assert.Equal(new double[] { 130, 130, 170, 130, 170, 170, 130, 170, 130, 130 }, Xy(P(0).PosList[1]));
+            Assert.Equal(innerDir, P(0).PosList[1].CutDir);
+            Assert.Equal(new double[] { 100, 100, 100, 200, 200, 200, 200, 100, 100, 100 }, Xy(P(0).PosList[0]));
+            Assert.NotEqual(outerDir, P(0).PosList[0].CutDir);
         }
     }
 
@@ -369,6 +386,27 @@ public class EditPieceTests
 
             MainCtrl.GetStartPos(Host.Data);
             Assert.Equal(new[] { 3 }, P(0).PosList[0].PosList.Select((p, k) => p.IsNewStartPos ? k : -1).Where(k => k >= 0).ToArray());
+        }
+    }
+
+    // a second run picks the starts afresh: a piece moved over the run-out of a start moves that start on
+    [Fact]
+    public void ChangeAllStartPos_SecondRunAfterAMove_PicksTheStartsAfresh()
+    {
+        using (Host host = new Host())
+        {
+            host.OpenPlt("IN;PD0,0,0,0;PU;PA6000,4000;PD8000,4000;PD8000,8000;PD4000,8000;PD4000,4000;PD6000,4000;PD0,0,0,0;" +
+                         "PU;PA12000,4000;PD16000,4000;PD16000,8000;PD12000,8000;PD12000,4000;PD0,0,0,0;PU;SP0;");
+            host.Ctrl.ChangeAllStartPos(true, false);
+            Assert.Equal(new double[] { 200, 100, 200, 200, 100, 200, 100, 100, 150, 100, 200, 100 }, Xy(P(0).PosList[0]));
+
+            Click(host.Ctrl, MainCtrl.ChooseType.Piece, 350, 150);
+            MainCtrl.curTaskPos = new TaskPos { SPosX = 0, SPosY = 0, EPosX = -95, EPosY = -50 };
+            using (new DialogCloser(DialogResult.Yes))
+                Assert.True(host.Ctrl.PieceMove(PieceMoveType.Non));   // piece 1 on 205..305 x 50..150, over (210,100)
+            MainCtrl.curTaskPos = new TaskPos();
+            host.Ctrl.ChangeAllStartPos(true, false);
+            Assert.Equal(new double[] { 200, 200, 100, 200, 100, 100, 150, 100, 200, 100, 200, 200 }, Xy(P(0).PosList[0]));
         }
     }
 

@@ -202,7 +202,7 @@ namespace MarkEditCtrl
                     curOperMode = CurrentOperMode.Space;
                     curOperProgress = CurrentOperProgress.Space;
                     AntiCutDir();
-                    CancelChoose();
+                    CancelChoose_All();
                     break;
             }
         }

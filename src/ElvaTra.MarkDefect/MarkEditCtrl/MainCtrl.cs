@@ -66,7 +66,12 @@ namespace MarkEditCtrl
                     }
 
                     if (!havePos)
-                        DelPiece(seq1);
+                    {
+                        ReMarkSerialNum(curFileData.LocusList[seq1].SerialNum);
+                        curFileData.LocusList.RemoveAt(seq1);
+                        ChangeNote = true;
+                        SelfOverlap();
+                    }
 
                     break;
                 }

@@ -444,6 +444,18 @@ namespace MarkEditCtrl
                         int j = 0;
                         while (j < locus.PosList[i].PosList.Count)
                         {
+                            if (locus.PosList[i].PosList[j].Choosed && locus.PosList[i].PosList[j].Pointtype == PointType.VCutpos_S)
+                            {
+                                LocusPos posCenter = locus.PosList[i].PosList[j + 1];
+                                posCenter.IVUCutPos.Pos = posCenter.Pos;
+                                posCenter.Pos.X = (locus.PosList[i].PosList[j].Pos.X + locus.PosList[i].PosList[j + 2].Pos.X) / 2;
+                                posCenter.Pos.Y = (locus.PosList[i].PosList[j].Pos.Y + locus.PosList[i].PosList[j + 2].Pos.Y) / 2;
+                                posCenter.IVUCutPos.CutLen = Dis(posCenter.Pos, posCenter.IVUCutPos.Pos);
+                                posCenter.Pointtype = PointType.ICutpos;
+                                locus.PosList[i].PosList.RemoveAt(j + 2);
+                                locus.PosList[i].PosList.RemoveAt(j);
+                                isChanged = true;
+                            }
                             j++;
                         }
 

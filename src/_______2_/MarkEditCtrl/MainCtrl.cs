@@ -869,7 +869,12 @@ namespace MarkEditCtrl
                                 {
 
 
-                                    if (n == m_ChoosedPointNum[0].PartIndex) tpdl.PosList[n].PosList.Reverse();
+                                    if (n == m_ChoosedPointNum[0].PartIndex)
+                                    {
+                                        tpdl.PosList[n].PosList.Reverse();
+                                        if (tpdl.PosList[n].CutDir == Direction.CCW) tpdl.PosList[n].CutDir = Direction.CW;
+                                        else tpdl.PosList[n].CutDir = Direction.CCW;
+                                    }
                                 }
                                 flag = true;
                             }
@@ -879,6 +884,8 @@ namespace MarkEditCtrl
                                 for (int n = 0; n < tpdl.PosList.Count; n++)
                                 {
                                     tpdl.PosList[n].PosList.Reverse();
+                                    if (tpdl.PosList[n].CutDir == Direction.CCW) tpdl.PosList[n].CutDir = Direction.CW;
+                                    else tpdl.PosList[n].CutDir = Direction.CCW;
                                 }
                                 flag = true;
                             }

@@ -28,6 +28,8 @@ namespace MarkEditCtrl
                     for (int ugi = 0; ugi < data.LocusList[i].PosList.Count; ugi++)
                     {
                         positionFlag = 0;
+                        for (int j = 0; j < data.LocusList[i].PosList[ugi].PosList.Count; j++)
+                            data.LocusList[i].PosList[ugi].PosList[j].IsNewStartPos = false;
 
                         bool isFind = false;
                         LocusPos T = new LocusPos();
