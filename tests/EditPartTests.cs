@@ -208,26 +208,27 @@ public class EditPartTests : IDisposable
         Assert.True(Ctrl.CanUndo);
 
         // both points chosen at once (a dragged rectangle): the next step splits at once
-        Ctrl.UnDo();
-        Ctrl.CancelCurOper();
-        MainCtrl.curPart_Point_ZhongFen_Task = Part_ZhongFen_Task.Non;
-        Ctrl.PartMode_ZhongFen();
-        Click(150, 150);
-        Click(150, 100);
+        StartAgain();
         Ctrl.ChooseClick(Px(190), Py(90), Px(210), Py(210));
         Ctrl.Task_MouseClick(Px(200), Py(200));
         AssertXy(Host.Data.LocusList[0].PosList[0], 100, 100, 200, 100, 200, 150, 200, 200, 100, 200, 100, 100);
 
         // the two points clicked in the other order: the new point still goes between them
-        Ctrl.UnDo();
-        Ctrl.CancelCurOper();
-        MainCtrl.curPart_Point_ZhongFen_Task = Part_ZhongFen_Task.Non;
-        Ctrl.PartMode_ZhongFen();
-        Click(150, 150);
-        Click(150, 100);
+        StartAgain();
         Click(200, 200);
         Click(200, 100);
         AssertXy(Host.Data.LocusList[0].PosList[0], 100, 100, 200, 100, 200, 150, 200, 200, 100, 200, 100, 100);
+
+        // undo, and the task again up to its first point
+        void StartAgain()
+        {
+            Ctrl.UnDo();
+            Ctrl.CancelCurOper();
+            MainCtrl.curPart_Point_ZhongFen_Task = Part_ZhongFen_Task.Non;
+            Ctrl.PartMode_ZhongFen();
+            Click(150, 150);
+            Click(150, 100);
+        }
     }
 
     [Fact]
