@@ -178,7 +178,6 @@ namespace MarkEditCtrl
             if (filedata == null)
                 return false;
             Point click = new Point { X = ClickX, Y = ClickY };
-            OneLocus hitLocus = null;
             PolePos hitPole = null;
             double minDis = double.MaxValue;
             for (int i = 0; i < filedata.LocusList.Count; i++)
@@ -191,12 +190,11 @@ namespace MarkEditCtrl
                     if (UserToScreen_Len(dis) < POINTCLICKDIS && dis < minDis)
                     {
                         minDis = dis;
-                        hitLocus = filedata.LocusList[i];
                         hitPole = filedata.LocusList[i].PolePosList[j];
                     }
                 }
             }
-            if (hitLocus == null)
+            if (hitPole == null)
                 return false;
             PolePos_ClickOnePoint(hitPole);
             return true;
