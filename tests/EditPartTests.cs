@@ -104,6 +104,26 @@ public class EditPartTests : IDisposable
         Assert.Equal(new[] { 150.0, 103, 3 }, new[] { i.IVUCutPos.Pos.X, i.IVUCutPos.Pos.Y, i.IVUCutPos.CutLen });
     }
 
+    [Fact]
+    public void ClickingANotch_ChoosesTheVUnderTheClick_NotAnotherPiecesV()
+    {
+        // piece 0 with an I notch at (50,20) into it, piece 1 with one at (125,60); each becomes a V 3 mm deep
+        Assert.True(Ctrl.GetGBRData(host.Write("v.gbr", "H1*N1*D2*X200Y200*M14*X500Y200*M19*X500Y250*X800Y200*X800Y600*X200Y600*X200Y200*M15*" +
+            "N2*D2*X1000Y200*M14*X1500Y200*X1500Y600*X1250Y600*M19*X1250Y550*X1000Y600*X1000Y200*M15*M0*"), "v.gbr", 0));
+        Ctrl.AllChoose();
+        MainCtrl.CurChooseType = MainCtrl.ChooseType.I_Knife;
+        ChooseAt(50, 21);
+        ChooseAt(125, 59);
+        Ctrl.KnifeChange(I_V_UCutPoint.ItoV);
+        Ctrl.RecognizeVKnife(MachineParaList.VWidthMax, MachineParaList.VWidthMin, MachineParaList.VDepthMax, MachineParaList.VDepthMin);
+
+        // piece 1's V has no knife line: the one to (0,0) its points carry passes 0.3 mm from the click
+        ChooseAt(50, 22.5);                                   // beside piece 0's apex (50,23)
+        Ctrl.KnifeChange(I_V_UCutPoint.VtoI);
+        Assert.Equal(PointType.ICutpos, Host.Data.LocusList[0].PosList[0].PosList[1].Pointtype);
+        Assert.Equal(3, Host.Data.LocusList[1].PosList[0].PosList.Count(p => p.Pointtype != PointType.Locuspos));
+    }
+
     // ---------- 17 punches ----------
     [Fact]
     public void AddNewPunch_AsksForAPiece_ThenPunchesWhereClicked()

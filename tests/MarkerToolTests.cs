@@ -283,14 +283,30 @@ public class MarkerToolTests
             Assert.Single(Host.Data.LocusList);
             Assert.Equal(new[] { 200.0, 100.0, 200.0, 200.0 }, Host.Data.LocusList[0].PosList[1].PosList.SelectMany(q => new[] { q.Pos.X, q.Pos.Y }));
 
-            // CalAvoidRepeatCut_All renumbers the points and hands the pair to DealRepeatCut_All, which merges them
-            host.Ctrl.UnDo();
+            Assert.Empty(closer.Texts);
+        }
+    }
+
+    [Fact]
+    public void CalAvoidRepeatCut_All_MergesThreeNeighbours_EachEdgeCutOnce()
+    {
+        using (var closer = new DialogCloser(DialogResult.Yes))
+        using (Host host = new Host())
+        {
+            Assert.True(host.OpenPlt(Plt(Ring(10, 10, 50, 50), Ring(50, 10, 90, 50), Ring(90, 10, 130, 50))));
+            Reset();
             host.Ctrl.AllChoose();
             host.Ctrl.CalAvoidRepeatCut_All();
-            Assert.Single(Host.Data.LocusList);
-            Assert.Equal(2, Host.Data.LocusList[0].PosList.Count);
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Host.Data.LocusList[0].PosList[0].PosList.Select(q => q.PosID));
+            // one piece whose lines cut each of the ten distinct edges once: x=50 and x=90 are no longer cut twice
+            OneLocus merged = Assert.Single(Host.Data.LocusList);
+            var cut = merged.PosList.SelectMany(pl => pl.PosList.Zip(pl.PosList.Skip(1), (a, b) =>
+                string.Join(" ", new[] { a.Pos.X + "," + a.Pos.Y, b.Pos.X + "," + b.Pos.Y }.OrderBy(e => e)))).OrderBy(e => e);
+            var edges = new[] { "10,10 50,10", "50,10 90,10", "130,10 90,10", "10,50 50,50", "50,50 90,50", "130,50 90,50",
+                "10,10 10,50", "50,10 50,50", "90,10 90,50", "130,10 130,50" }.OrderBy(e => e);
+            Assert.Equal(edges, cut);
             Assert.Empty(closer.Texts);
+            host.Ctrl.UnDo();
+            Assert.Equal(new[] { 5, 5, 5 }, Host.Data.LocusList.Select(l => l.PosList.Single().PosList.Count));
         }
     }
 

@@ -156,7 +156,7 @@ namespace MarkEditCtrl
                         if (p.Pointtype == PointType.Locuspos)
                             continue;
                         double dis = Dis(p.Pos, click);
-                        if (CaculateHelper.IsPointProjectionInLine(ClickX, ClickY, p.Pos.X, p.Pos.Y, p.IVUCutPos.Pos.X, p.IVUCutPos.Pos.Y))
+                        if (p.Pointtype == PointType.ICutpos && CaculateHelper.IsPointProjectionInLine(ClickX, ClickY, p.Pos.X, p.Pos.Y, p.IVUCutPos.Pos.X, p.IVUCutPos.Pos.Y))
                             dis = Math.Min(dis, CaculateHelper.PointToSegDist(ClickX, ClickY, p.Pos.X, p.Pos.Y, p.IVUCutPos.Pos.X, p.IVUCutPos.Pos.Y, out footX, out footY));
                         if (UserToScreen_Len(dis) < POINTCLICKDIS && dis < minDis)
                         {

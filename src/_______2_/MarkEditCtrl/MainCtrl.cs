@@ -693,7 +693,11 @@ namespace MarkEditCtrl
                                     }
                                 }
                                 if (DealRepeatCut_All(curFileData.LocusList[j], curFileData.LocusList[i]))
+                                {
                                     isShakeoff = true;
+                                    i--;
+                                    break;
+                                }
                             }
                         }
                     }

@@ -228,7 +228,7 @@ namespace MarkEditCtrl
 			}
 			if (index)
 			{
-
+				DealRepeatCut_RemoveLine(Tglocus, 0);
 				CombineTwoLocus(Tglocus, Sclocus);
 				for (int i = 0; i < Sclocus.PosList.Count; i++)
 				{
