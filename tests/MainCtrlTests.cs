@@ -133,6 +133,13 @@ public class MainCtrlTests
             Assert.True(host.Ctrl.GetMarkData(Path.GetFullPath("j.mark"), "j.mark"));
             Assert.Equal(points, Points(Host.Data).Select((v, i) => Decode(v, i % 2 == 0 ? 1265 : 2131)).ToArray());
             Assert.Equal(flags.Replace("I105,195", "I" + Jsmg(105, 1265) + "," + Jsmg(195, 2131)), Flags(Host.Data));
+
+            // a path that can't be written (its folder is a file): the save says so
+            using (var closer = new DialogCloser())
+            {
+                host.Ctrl.SaveFile(Path.Combine(host.Write("notafolder", ""), "x.mark"));
+                Assert.Single(closer.Texts);
+            }
         }
     }
 

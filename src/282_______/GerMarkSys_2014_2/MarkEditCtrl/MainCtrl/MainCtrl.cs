@@ -208,6 +208,7 @@ namespace MarkEditCtrl
                     onePiece = "";
 
                     adtoCommon.FileHelper.SaveStringToFile(sendmsg, SaveFile_JsmgThread_FileName, ref errstr);
+                    if (!string.IsNullOrEmpty(errstr)) MessageBox.Show(errstr);
                     ShowMsg_DealDataClass.Dealing = false;
                     ShowMsg_DealDataClass.DealStop = true;
                     
@@ -371,6 +372,7 @@ namespace MarkEditCtrl
 
 
                 FileHelper.SaveStringToFile(sendmsg, filepath, ref errstr);
+                if (!string.IsNullOrEmpty(errstr)) MessageBox.Show(errstr);
             }
         }
 
@@ -531,6 +533,7 @@ namespace MarkEditCtrl
 
 
                 FileHelper.SaveStringToFile(sendmsg, filepath, ref errstr);
+                if (!string.IsNullOrEmpty(errstr)) MessageBox.Show(errstr);
             }
         }
 
@@ -692,6 +695,7 @@ namespace MarkEditCtrl
 
 
                 FileHelper.SaveStringToFile(sendmsg, filepath, ref errstr);
+                if (!string.IsNullOrEmpty(errstr)) MessageBox.Show(errstr);
             }
         }
         #endregion
