@@ -329,7 +329,7 @@ namespace MarkEditCtrl
 
                         if (PartLineChoosedNum == 1)
                         {
-                            curPart_Part_HeBing_Task = Part_HeBing_Task.ChooseSecPart;
+                            curPart_Part_HeBing_Task = Part_HeBing_Task.ChooseFirPart;
                             curInfo = Info.PartMode_HeBing_ChooseSecPart;
                             CurChooseType = ChooseType.PartLine;
 
@@ -817,6 +817,7 @@ namespace MarkEditCtrl
                                         else
                                         {
                                             curFileData.LocusList[i].PosList.RemoveAt(m);
+                                            if (m < j) j--;
                                             m--;
                                             isdo = true;
                                         }
