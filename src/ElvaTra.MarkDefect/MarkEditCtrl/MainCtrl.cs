@@ -835,7 +835,7 @@ namespace MarkEditCtrl
         }
         public static int Print_UserToScreen_YPos(double Y, double transY, double scale, double picboxHeight)
         {
-            return (int)picboxHeight - Convert.ToInt32(Y * scale);
+            return (int)picboxHeight - Convert.ToInt32(Y * scale + transY);
         }
         public static double ScreenToUser_XPos(int X)
         {
