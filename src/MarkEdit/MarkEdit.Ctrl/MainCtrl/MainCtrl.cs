@@ -110,7 +110,7 @@ namespace MarkEditCtrl
                                                         //查询拉线左交点
                                                         for (int i_posSouce = 0; i_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList.Count; i_posSouce++)
                                                         {
-                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count; j_posSouce++)
+                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count - 1; j_posSouce++)
                                                             {
                                                                 segment_segment(	curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDrag - 1].Pos,
                                                                                     curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDrag].Pos,
@@ -125,7 +125,7 @@ namespace MarkEditCtrl
                                                         rightPoint.Y = 0;
                                                         for (int i_posSouce = 0; i_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList.Count; i_posSouce++)
                                                         {
-                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count; j_posSouce++)
+                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count - 1; j_posSouce++)
                                                             {
                                                                 segment_segment(	curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDragRest - 1].Pos,
                                                                                     curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDragRest].Pos,
@@ -268,7 +268,7 @@ namespace MarkEditCtrl
                                                         //查询拉线左交点
                                                         for (int i_posSouce = 0; i_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList.Count; i_posSouce++)
                                                         {
-                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count; j_posSouce++)
+                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count - 1; j_posSouce++)
                                                             {
                                                                 segment_segment(	curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDrag - 1].Pos,
                                                                                     curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posPosDrag].Pos,
@@ -387,7 +387,7 @@ namespace MarkEditCtrl
                                                     {
                                                         for (int i_posSouce = 0; i_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList.Count; i_posSouce++)
                                                         {
-                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count; j_posSouce++)
+                                                            for (int j_posSouce = 0; j_posSouce < curFileData.LocusList[m_ChoosedPieceNum[0].LocusIndex].PosList[i_posSouce].PosList.Count - 1; j_posSouce++)
                                                             {
                                                                 segment_segment(curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posDrag_Left - 1].Pos,
                                                                                 curFileData.LocusList[i_locutDrag].PosList[j_posDrag].PosList[j_posDrag_Left].Pos,
