@@ -84,6 +84,8 @@ namespace MarkEditCtrl
                                 pos_id++;
                                 break;
                             }
+                        default:
+                            continue;
 
                     }
 
