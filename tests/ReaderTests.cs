@@ -166,6 +166,13 @@ public class ReaderTests : IDisposable
         Assert.Equal(2500, fd.LocusList[0].Area, 6);
         Assert.Equal(Direction.CW, fd.LocusList[1].PosList[0].CutDir);
         AssertRect(fd.B_Rect, 0, 90, 0, 50);
+
+        // a file of one line is no DXF file: the reader says so and gives no data
+        using (var closer = new DialogCloser())
+        {
+            Assert.Null(DxfFileReader.ReadDxfFile(Write("one.dxf", "0")));
+            Assert.Single(closer.Texts);
+        }
     }
 
     [Fact]

@@ -62,7 +62,7 @@ namespace MarkEditCtrl
 
             if (data.Length > 0)
             {
-                if (!data[1].Contains("SECTION"))
+                if (data.Length < 2 || !data[1].Contains("SECTION"))
                 {
                     MessageBoxMy msg = new MessageBoxMy();
                     msg.ShowText = Language.New_FileTypeError;
