@@ -198,8 +198,9 @@ namespace MarkEditCtrl
                     double x2 = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.X;
                     double y2 = Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pos.Y;
 
-                    if (Math.Abs(x1 - x2) < MachineParaList.RepeatCutMaxWidth && Math.Abs(x1 - x2) > 0.1 &&
-                        Math.Abs(y1 - y2) < MachineParaList.RepeatCutMaxWidth && Math.Abs(y1 - y2) > 0.1)
+                    if (Math.Abs(x1 - x2) < MachineParaList.RepeatCutMaxWidth &&
+                        Math.Abs(y1 - y2) < MachineParaList.RepeatCutMaxWidth &&
+                        (Math.Abs(x1 - x2) > 0.1 || Math.Abs(y1 - y2) > 0.1))
                     {
                         if (Sclocus.PosList[i].PosList[Sclocus.PosList[i].PosList.Count - 1].Pointtype == PointType.Locuspos)
                         {
@@ -642,6 +643,15 @@ namespace MarkEditCtrl
                             }
                             else
                             {
+                                newPosList = new OnePosList();
+                                for (int m = endnum; m <= curnum; m++)
+                                {
+                                    LocusPos Curlocuspos = new LocusPos();
+                                    CopyPosData(Tglocus.PosList[k].PosList[m], Curlocuspos);
+                                    newPosList.PosList.Add(Curlocuspos);
+                                }
+                                if (newPosList.PosList.Count > 1) newLocus.PosList.Add(newPosList);
+
                                 isBegin = true;
                                 endnum = n;
                                 curnum = n;
