@@ -757,11 +757,7 @@ namespace MarkEditCtrl
                     if (!ClickInRect(locus, x, y))
                         continue;
 
-                    int crossNum = IntersectCount(locus, x, y);
-                    for (int r = 0; r < locus.RLine.Count; r++)
-                    {
-                        crossNum -= Isintersect(locus.RLine[r].StartPos, locus.RLine[r].EndPos, x, y);
-                    }
+                    int crossNum = IntersectCountExceptRLine(locus, x, y);
                     if (crossNum % 2 == 0)
                         continue;
 
@@ -770,13 +766,13 @@ namespace MarkEditCtrl
                         return true;
 
                     //上下左右偏移后仍在内部才算重叠
-                    if (crossNum != IntersectCount(locus, x, y - offset))
+                    if (crossNum != IntersectCountExceptRLine(locus, x, y - offset))
                         continue;
-                    if (crossNum != IntersectCount(locus, x, y + offset))
+                    if (crossNum != IntersectCountExceptRLine(locus, x, y + offset))
                         continue;
-                    if (crossNum != IntersectCount(locus, x + offset, y))
+                    if (crossNum != IntersectCountExceptRLine(locus, x + offset, y))
                         continue;
-                    if (crossNum != IntersectCount(locus, x - offset, y))
+                    if (crossNum != IntersectCountExceptRLine(locus, x - offset, y))
                         continue;
                     return true;
                 }
@@ -803,6 +799,16 @@ namespace MarkEditCtrl
                         }
                     }
                 }
+            }
+            return count;
+        }
+
+        private int IntersectCountExceptRLine(OneLocus locus, double x, double y)
+        {
+            int count = IntersectCount(locus, x, y);
+            for (int r = 0; r < locus.RLine.Count; r++)
+            {
+                count -= Isintersect(locus.RLine[r].StartPos, locus.RLine[r].EndPos, x, y);
             }
             return count;
         }
