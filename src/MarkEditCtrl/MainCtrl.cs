@@ -848,6 +848,11 @@ namespace MarkEditCtrl
                                 TmpList.PosList.Add(TmpPos);
                                 TmpList.isChongDieBian = true;
                                 Tglocus.PosList[i].PosList.RemoveAt(j);
+                                if (Tglocus.PosList[i].PosList.Count == 0)
+                                {
+                                    Tglocus.PosList[i] = TmpList;
+                                    break;
+                                }
                                 j--; ;
                             }
                             else
@@ -861,7 +866,12 @@ namespace MarkEditCtrl
                                     TmpList.isChongDieBian = true;
 
                                     if (Tglocus.PosList[i].PosList.Count == 1)
+                                    {
                                         Tglocus.PosList.RemoveAt(i);
+                                        Tglocus.PosList.Add(TmpList);
+                                        i--;
+                                        break;
+                                    }
 
                                     Tglocus.PosList.Add(TmpList);
 
