@@ -795,6 +795,8 @@ namespace MarkEditCtrl
                                 }
                             }
                         }
+                        if (bPartFind)
+                            break;
                     }
                     if (bPartFind)
                     { break; }
@@ -834,6 +836,8 @@ namespace MarkEditCtrl
                                 }
                             }
                         }
+                        if (bPartFind)
+                            break;
                     }
                     if (bPartFind)
                     { break; }
