@@ -235,7 +235,7 @@ namespace MarkEditCtrl
                 }
 
             }
-            return true;
+            return retb;
         }
     }
 }
