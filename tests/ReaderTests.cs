@@ -68,6 +68,11 @@ public class ReaderTests : IDisposable
         Assert.Equal(100, a.PosList[0].PosList[0].LineDis, 6);
         Assert.Equal(90, a.PosList[0].PosList[1].AbsCorner, 6);
         Assert.All(a.PosList[0].PosList, p => Assert.Equal(90, p.RelCorner, 6));
+
+        // a file that ends on a pen-down, with no pen-up after it, still opens
+        string open = Write("open.plt", "IN;PD0,0,0,0;PU;PA4000,4000;PD8000,4000;PD8000,8000;PD4000,8000;PD4000,4000");
+        Assert.Single(PLTReader.ReadPLTFile(open, "open.plt").LocusList);
+        Assert.Single(PLTReader.ReadOrigionPLTFile(open).LocusList);
     }
 
     [Fact]

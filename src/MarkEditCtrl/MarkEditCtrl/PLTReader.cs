@@ -99,6 +99,8 @@ namespace MarkEditCtrl
                     if(data[j].Contains("PA") && data[j+1].Contains("PD"))
                     {
                         OnePosList opl = new OnePosList();
+                        if (onelocus == null)
+                            return false;
                         onelocus.PosList.Add(opl);
                         onePosList = opl;
                         LocusPos lpos = new LocusPos();
@@ -133,7 +135,7 @@ namespace MarkEditCtrl
                                 onePosList.PosList.Add(lpos);
                         }
                     }
-                    if ((data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PU")) || (data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PU")))
+                    if (j < data.Length - 1 && ((data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PU")) || (data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PU"))))
                     {
                         string[] ss = adtoCommon.StringHelper.SplitString(data[j], ',');
                         for (int jj = 0; jj < ss.Length; jj++)
@@ -183,6 +185,7 @@ namespace MarkEditCtrl
             LocusPos posBef = null;
             OneLocus onelocus = null;
             OnePosList onePosList = null;
+            bool[] locusStart = new bool[data.Length];
             if (data.Length != 0)
             {
                 for (int i = 0; i < data.Length; i++)
@@ -210,7 +213,7 @@ namespace MarkEditCtrl
                         if (PosID.Length > 3)
                         {
                             PosID = adtoCommon.StringHelper.SplitString(data[j + 2], ',');
-                            if (data[j + 4].Contains("PD"))
+                            if (j < data.Length - 4 && data[j + 4].Contains("PD"))
                             {
                                 if (PosID.Length <= 2)
                                 {
@@ -218,6 +221,7 @@ namespace MarkEditCtrl
                                     oneloc.SerialNum = datasave.LocusList.Count + 1;
                                     datasave.LocusList.Add(oneloc);
                                     onelocus = oneloc;
+                                    locusStart[j] = true;
                                 }
                             }
                             //是不是有少线段并且一个点的
@@ -233,6 +237,7 @@ namespace MarkEditCtrl
                                         oneloc.SerialNum = datasave.LocusList.Count + 1;
                                         datasave.LocusList.Add(oneloc);
                                         onelocus = oneloc;
+                                        locusStart[j] = true;
                                     }
                                 }
                             }
@@ -241,7 +246,7 @@ namespace MarkEditCtrl
                 }
                 else
                 {
-                    if ((data[j].Contains("PA") && data[j + 1].Contains("PD") && data[j + 2].Contains("PD") && data[j + 3].Contains("PD")))
+                    if ((j < data.Length - 3 && data[j].Contains("PA") && data[j + 1].Contains("PD") && data[j + 2].Contains("PD") && data[j + 3].Contains("PD")))
                     {
                         string[] PostID1 = adtoCommon.StringHelper.SplitString(data[j + 1], ',');
                         if (PostID1.Length <= 2)
@@ -284,7 +289,7 @@ namespace MarkEditCtrl
                             }
                         }
                     }
-                    if ((j < data.Length - 2 && data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PD") && data[j + 2].Contains("PD")) || (data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (j > 1 && data[j - 2].Contains("PD") && data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PU")))
+                    if ((j < data.Length - 2 && data[j - 1].Contains("PA") && data[j].Contains("PD") && data[j + 1].Contains("PD") && data[j + 2].Contains("PD")) || (j < data.Length - 1 && data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PD")) || (j > 1 && j < data.Length - 1 && data[j - 2].Contains("PD") && data[j - 1].Contains("PD") && data[j].Contains("PD") && data[j + 1].Contains("PU")))
                     {
                         string[] ss = adtoCommon.StringHelper.SplitString(data[j], ',');
                         if (ss.Length > 2)
@@ -363,7 +368,7 @@ namespace MarkEditCtrl
 
 
 
-                if (j < data.Length - 4 && data[j] == "PU" && data[j + 1].Contains("PA") && data[j + 2].Contains("PD") && data[j + 3].Contains("PD")&& data[j + 4].Contains("PD"))
+                if (locusStart[j])
                 {
                     if (data[j - 1].Contains("PD"))
                     {
