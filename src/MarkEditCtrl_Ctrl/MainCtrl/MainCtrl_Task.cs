@@ -31,9 +31,9 @@ namespace MarkEditCtrl
                         LocusShow();
                         if (PartLineChoosedNum == 1)
                         {
-                            curPart_Part_ChangeLine_Task = Part_ChangeLine_Task.ChooseNewPiece;
-                            curInfo = Info.PartMode_ChangeLine_ChooseNewPiece;
-                            CurChooseType = ChooseType.Piece;
+                            curPart_Part_ChangeLine_Task = Part_ChangeLine_Task.ChooseFirPart;
+                            curInfo = Info.PartMode_ChangeLine_ChooseFirPart;
+                            CurChooseType = ChooseType.PartLine;
                             PartMode_ChangeLineTask_Run(x, y);
                         }
                     }
@@ -401,6 +401,7 @@ namespace MarkEditCtrl
         public void ChangeAllStartPosThread()
         {
             #region  
+            lock (FileDataLock)
             if (curFileData != null)
             {
                 ShowMsg_DealDataClass.Dealing = true;
