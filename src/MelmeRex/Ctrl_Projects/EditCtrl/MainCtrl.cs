@@ -139,7 +139,8 @@ namespace MarkEditCtrl
 																t++;
 																index = true;
 															}
-															else if (a12 * a34 + b12 * b34 < 0)
+														}
+														else if (a12 * a34 + b12 * b34 > 0)
 															{
 																if (outp.X != Sclocus.PosList[i].PosList[j].Pos.X || outp.Y != Sclocus.PosList[i].PosList[j].Pos.Y)
 																{
@@ -157,12 +158,11 @@ namespace MarkEditCtrl
 																	index = true;
 																}
 															}
-														}
 													}
-													else if (Sclocus.PosList[i].PosList[j].Pos.X < Math.Max(outP2.X, outp.X) && Sclocus.PosList[i].PosList[j].Pos.X > Math.Min(outP2.X, outp.X)
-														&& Sclocus.PosList[i].PosList[j].Pos.Y < Math.Max(outP2.Y, outp.Y) && Sclocus.PosList[i].PosList[j].Pos.Y > Math.Min(outP2.Y, outp.Y)
-														&& Sclocus.PosList[i].PosList[j + 1].Pos.X < Math.Max(outP2.X, outp.X) && Sclocus.PosList[i].PosList[j + 1].Pos.X > Math.Min(outP2.X, outp.X)
-														&& Sclocus.PosList[i].PosList[j + 1].Pos.Y < Math.Max(outP2.Y, outp.Y) && Sclocus.PosList[i].PosList[j + 1].Pos.Y > Math.Min(outP2.Y, outp.Y))
+													else if (Sclocus.PosList[i].PosList[j].Pos.X <= Math.Max(outP2.X, outp.X) && Sclocus.PosList[i].PosList[j].Pos.X >= Math.Min(outP2.X, outp.X)
+														&& Sclocus.PosList[i].PosList[j].Pos.Y <= Math.Max(outP2.Y, outp.Y) && Sclocus.PosList[i].PosList[j].Pos.Y >= Math.Min(outP2.Y, outp.Y)
+														&& Sclocus.PosList[i].PosList[j + 1].Pos.X <= Math.Max(outP2.X, outp.X) && Sclocus.PosList[i].PosList[j + 1].Pos.X >= Math.Min(outP2.X, outp.X)
+														&& Sclocus.PosList[i].PosList[j + 1].Pos.Y <= Math.Max(outP2.Y, outp.Y) && Sclocus.PosList[i].PosList[j + 1].Pos.Y >= Math.Min(outP2.Y, outp.Y))
 													{
 														index = true;
 														if (a12 * a34 + b12 * b34 < 0)
