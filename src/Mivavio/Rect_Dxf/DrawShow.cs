@@ -1818,7 +1818,8 @@ namespace MarkEditCtrl
                 }
 
 
-                if (MainCtrl.EmptyRunVisible && locusindex > 0)
+                if (MainCtrl.EmptyRunVisible && locusindex > 0
+                    && MainCtrl.curFileData.LocusList[locusindex - 1].PosList.Count > 0 && MainCtrl.curFileData.LocusList[locusindex].PosList.Count > 0)
                 {
                     if (MainCtrl.ArrowsVisible)
                     {
@@ -1989,7 +1990,7 @@ namespace MarkEditCtrl
 
                         //鉴定点序
                         if ((MainCtrl.curPltData.LocusList[locusindex].Choosed && MainCtrl.CurChooseType == ChooseType.Point)
-                            || (MainCtrl.curOperMode == CurrentOperMode.Mode_Show && MainCtrl.CurChooseType == ChooseType.Point && MainCtrl.IsShowAngleDis && MainCtrl.curFileData.LocusList[locusindex].Choosed))
+                            || (MainCtrl.curOperMode == CurrentOperMode.Mode_Show && MainCtrl.CurChooseType == ChooseType.Point && MainCtrl.IsShowAngleDis && MainCtrl.curFileData != null && locusindex < MainCtrl.curFileData.LocusList.Count && MainCtrl.curFileData.LocusList[locusindex].Choosed))
                         {
                             //简单判断两个点是否相等，不需要计算
                             if (posindex == MainCtrl.curPltData.LocusList[locusindex].PosList[polelistindex].PosList.Count - 1)
