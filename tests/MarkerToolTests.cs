@@ -89,6 +89,11 @@ public class MarkerToolTests
             host.Ctrl.AllChoose();
             host.Ctrl.PieceSort(SortOrder.BigToSmall);
             Assert.Equal(100, Host.Data.LocusList[0].B_Rect.MinX, 3);
+
+            // the least-empty-run order with no piece chosen leaves the order as it is
+            host.Ctrl.CancelChoose();
+            host.Ctrl.PieceSort(SortOrder.MoveCutLeastDis);
+            Assert.Equal(100, Host.Data.LocusList[0].B_Rect.MinX, 3);
         }
     }
 

@@ -51,6 +51,7 @@ namespace MarkEditCtrl
 
             #region  计算移刀数值找出第一刀
 
+            if (Posnum.Count < 1) return;
             temppoint = (Point)Posnum[0];
             double LastDistace = temppoint.X * temppoint.X + temppoint.Y * temppoint.Y;
             int tempnum = 0;
