@@ -680,7 +680,7 @@ namespace MarkEditCtrl
             }
             if (thread)
             {
-                Thread auto = new Thread(new ThreadStart(autosortThread));
+                Thread auto = new Thread(new ThreadStart(delegate { lock (FileDataLock) { autosortThread(); } }));
                 auto.Start();
             }
             else
