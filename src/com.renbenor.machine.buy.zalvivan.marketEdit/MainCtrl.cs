@@ -197,7 +197,7 @@ namespace MarkEditCtrl
             {
                 for (int PosList = 0; PosList < curFileData.LocusList[Locus].PosList.Count; PosList++)
                 {
-                    for (int Pos = 0; Pos < curFileData.LocusList[Locus].PosList[PosList].PosList.Count - 2; Pos++)
+                    for (int Pos = 0; Pos < curFileData.LocusList[Locus].PosList[PosList].PosList.Count; Pos++)
                     {
                         if (curFileData.LocusList[Locus].PosList[PosList].PosList[Pos].Pointtype == PointType.VCutpos_S ||
                             curFileData.LocusList[Locus].PosList[PosList].PosList[Pos].Pointtype == PointType.VCutpos_E ||
