@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using MarkEditCtrl;
 using Xunit;
 
-// Jobs 16 (notches), 17 (punches), 18 (edit the parts of a piece), 20 (inner and outer lines),
+// Notches, punches, editing the parts of a piece, inner and outer lines,
 // on markers opened through MainCtrl; the clicked tasks driven as the host drives them.
 public class EditPartTests : IDisposable
 {

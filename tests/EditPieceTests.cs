@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using MarkEditCtrl;
 using Xunit;
 
-// Jobs 11-15, 29, 30, 34: deleting, moving, copying, rotating, reversing, start points,
+// Deleting, moving, copying, rotating, reversing, start points,
 // table beds, overlap marks and the short message, through MainCtrl as the host calls it.
 public class EditPieceTests
 {

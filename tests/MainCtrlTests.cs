@@ -9,7 +9,7 @@ using MarkEditCtrl;
 using Xunit;
 using ChooseType = MarkEditCtrl.MainCtrl.ChooseType;
 
-// Jobs 1-10, 27, 28, 35 through MainCtrl as the host uses it.
+// Opening, saving, drawing, choosing, information, undo, the move task and copying, through MainCtrl as the host uses it.
 public class MainCtrlTests
 {
     // piece 1: 100..200 square with a cut-down start (P1), a raise (P2), a no-raise (P3), an I notch (M19),
@@ -60,7 +60,7 @@ public class MainCtrlTests
     static double Jsmg(double mm, int add) { return Digits((int)Math.Round(mm * 10) + add) / 10.0; }
     static double Decode(double coded, int add) { return (Digits((int)Math.Round(coded * 10)) - add) / 10.0; }
 
-    // Jobs 1-5: each kind opens through MainCtrl, with the overlap pairs and the choice state of a fresh marker.
+    // Each kind opens through MainCtrl, with the overlap pairs and the choice state of a fresh marker.
     [Fact]
     public void Open_EachFileKind()
     {
@@ -102,7 +102,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 6: SaveFile, SaveFile_Old and SaveFile_Jsmg write mark files that GetMarkData reads back.
+    // SaveFile, SaveFile_Old and SaveFile_Jsmg write mark files that GetMarkData reads back.
     [Fact]
     public void Save_ThenOpenAgain_GivesTheSameMarker()
     {
@@ -143,7 +143,7 @@ public class MainCtrlTests
         }
     }
 
-    // Jobs 7, 8: the outline is drawn where the mapping says; zoom keeps the point under the mouse, pan moves by
+    // The outline is drawn where the mapping says; zoom keeps the point under the mouse, pan moves by
     // the pixel delta, WholeShow fits again; the print figure draws on the Graphics it is given.
     [Fact]
     public void Draw_ZoomPanFit_AndPrint()
@@ -203,7 +203,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 9: choosing pieces by buttons, by a click on the outline, by a rectangle, and choosing points.
+    // Choosing pieces by buttons, by a click on the outline, by a rectangle, and choosing points.
     [Fact]
     public void Choose_PiecesAndPoints()
     {
@@ -244,7 +244,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 10: figures of the chosen piece and of the file.
+    // Figures of the chosen piece and of the file.
     [Fact]
     public void Info_OfPieceAndFile()
     {
@@ -267,7 +267,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 27: an edit, then undo and redo.
+    // An edit, then undo and redo.
     [Fact]
     public void Rotate_UndoRedo()
     {
@@ -296,7 +296,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 28 (with job 12's undoable move): the move task driven by clicks.
+    // The move task driven by clicks.
     [Fact]
     public void MoveTask_ByClicks()
     {
@@ -331,7 +331,7 @@ public class MainCtrlTests
         }
     }
 
-    // Job 35: the copy is deep and keeps the file's figures.
+    // The copy is deep and keeps the file's figures.
     [Fact]
     public void CopyFileData_IsDeep()
     {
@@ -363,7 +363,7 @@ public class MainCtrlTests
         }
     }
 
-    // Error path of job 3: a file that isn't a mark file.
+    // Error path of opening a mark file: a file that isn't a mark file.
     [Fact]
     public void OpenMark_NotAMarkFile_ShowsFormatError()
     {

@@ -8,7 +8,7 @@ using Xunit;
 using SortOrder = MarkEditCtrl.SortOrder;
 
 /// <summary>
-/// Jobs 19 and 21-26: cutting order and path, repeated cuts, residual-cloth lines, new pieces
+/// Cutting order and path, repeated cuts, residual-cloth lines, new pieces
 /// from shapes, spline, measuring, simulation and empty-run pieces.
 /// </summary>
 public class MarkerToolTests
@@ -70,7 +70,7 @@ public class MarkerToolTests
         MainCtrl.CurChooseType = MainCtrl.ChooseType.Piece;
     }
 
-    // ---- job 19: cutting order and path ----
+    // ---- cutting order and path ----
 
     [Fact]
     public void PieceSort_OrdersTheChosenPiecesByArea()
@@ -247,7 +247,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 21: repeated and close cuts ----
+    // ---- repeated and close cuts ----
 
     private static string TwoNeighbours = Plt(Ring(100, 100, 200, 200), Ring(200, 100, 300, 200));
 
@@ -377,7 +377,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 24: spline ----
+    // ---- spline ----
 
     [Fact]
     public void Spline_DropsPointsOnAStraightRun_AndKeepsTheCorners()
@@ -398,7 +398,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 22: residual-cloth cut lines ----
+    // ---- residual-cloth cut lines ----
 
     [Fact]
     public void ResidualClothCutOff_AddsLinesAtTheSetSpacing_AndBlocksRotating()
@@ -434,7 +434,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 23: new pieces from shapes ----
+    // ---- new pieces from shapes ----
 
     [Fact]
     public void NewShapes_HaveTheGivenSizes()
@@ -475,7 +475,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 25: measure a distance ----
+    // ---- measure a distance ----
 
     [Fact]
     public void MeasureDis_TwoClicksGiveTheMeasuredPoints()
@@ -500,7 +500,7 @@ public class MarkerToolTests
         }
     }
 
-    // ---- job 26: simulation and empty-run pieces ----
+    // ---- simulation and empty-run pieces ----
 
     [Fact]
     public void MoNiAndNonLocus_ClickedPieceIsMarked()

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using MarkEditCtrl;
 using Xunit;
 
-// Jobs 1-5: each file kind opens into a OneFileData (small files written to a temp folder).
+// Each file kind opens into a OneFileData (small files written to a temp folder).
 public class ReaderTests : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "readers-" + Guid.NewGuid().ToString("N"));

@@ -6,7 +6,7 @@ using MarkEditCtrl;
 using Xunit;
 
 /// <summary>
-/// Job 32: MachinePara.ini and ColorPara.ini (MachineParaListFile, ColorParaFile).
+/// MachinePara.ini and ColorPara.ini (MachineParaListFile, ColorParaFile).
 /// Runs in TempWorkDir (SettingsTextTests.cs): the classes write relative to the working directory.
 /// </summary>
 public class SettingsFileTests
