@@ -369,16 +369,7 @@ namespace MarkEditCtrl
 
 
                 if (locusStart[j])
-                {
-                    if (data[j - 1].Contains("PD"))
-                    {
-                        string[] PosID = adtoCommon.StringHelper.SplitString(data[j - 1], ',');
-                        if (PosID.Length > 3)
-                        {
-                            startid++;
-                        }
-                    }
-                }
+                    startid++;
             }
             return true;
         }
